@@ -1,0 +1,10 @@
+#if UNITY_ANDROID || UNITY_IOS
+
+namespace GoogleMobileAds.Api
+{
+    public enum NativeAdType
+    {
+        CustomTemplate
+    }
+}
+#endif

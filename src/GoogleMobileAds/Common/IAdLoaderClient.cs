@@ -1,0 +1,16 @@
+#if UNITY_ANDROID || UNITY_IOS
+
+using GoogleMobileAds.Api;
+using System;
+
+namespace GoogleMobileAds.Common
+{
+    public interface IAdLoaderClient
+    {
+        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        event EventHandler<CustomNativeEventArgs> OnCustomNativeTemplateAdLoaded;
+
+        void LoadAd(AdRequest request);
+    }
+}
+#endif

@@ -1,0 +1,16 @@
+#if UNITY_ANDROID || UNITY_IOS
+
+namespace GoogleMobileAds.Common
+{
+    public interface IMobileAdsClient
+    {
+        void Initialize(string appId);
+
+        void SetApplicationVolume(float volume);
+
+        void SetApplicationMuted(bool muted);
+
+        void SetiOSAppPauseOnBackground(bool pause);
+    }
+}
+#endif
