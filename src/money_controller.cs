@@ -8,6 +8,11 @@ public class money_controller
     // ECONOMIC :)
     public const float BONUS_NEW_USER = 0.9f;
     public const float BONUS_VIDEO = 0.1f;
+    /// <summary>
+    /// USD worth of the free coin item marked on the shop's coin tab (tab 1, item 1), shown as coins
+    /// at the current level's rate; the gold tab's item 1 shows the same 0.1 USD as gold and coins.
+    /// </summary>
+    public const float mark_soft = BONUS_VIDEO;
 
     public const float WIN_BONUS_USD = 0.015f;
     public const float FAILED_BONUS_USD = 0.005f;
