@@ -131,6 +131,15 @@ public static class player_host
     }
 
     /// <summary>
+    /// Whether an enabled component takes the event (an EventTrigger only with an entry for it).
+    /// </summary>
+    static bool handles<T>(GameObject g, EventTriggerType id)
+    {
+        return g.GetComponents<T>().Any(h => ((Behaviour)(object)h).isActiveAndEnabled
+            && (!(h is EventTrigger et) || et.triggers.Any(e => e.eventID == id)));
+    }
+
+    /// <summary>
     /// One line per active object with a Text or something to tap, hold or drag: path "text" [button].
     /// </summary>
     public static string look()
@@ -153,12 +162,12 @@ public static class player_host
                 line += " [button]";
                 show = true;
             }
-            else if (g.GetComponents<IPointerDownHandler>().Any(h => ((Behaviour)h).isActiveAndEnabled))
+            else if (handles<IPointerDownHandler>(g, EventTriggerType.PointerDown))
             {
                 line += " [hold]";
                 show = true;
             }
-            if (g.GetComponents<IDragHandler>().Any(h => ((Behaviour)h).isActiveAndEnabled))
+            if (handles<IDragHandler>(g, EventTriggerType.Drag))
             {
                 line += " [drag]";
                 show = true;

@@ -41,7 +41,7 @@ public static partial class scenes
     /// <summary>
     /// Flags at 450, 900 and 1400 m times scale (fuel cans come every 400 m). The ground is flat
     /// boxes stepping down: a 12 m gap after the first flag onto ground 6 m lower (a jump of about
-    /// a second), and an 18 m gap after the second flag onto ground 22 m lower (over two seconds in
+    /// a second), and an 18 m gap after the second flag onto ground 30 m lower (over two seconds in
     /// the air).
     /// </summary>
     static void build_race_level(float scale)
@@ -50,9 +50,9 @@ public static partial class scenes
 
         float f1 = 450 * scale, f2 = 900 * scale, f3 = 1400 * scale;
         GameObject ground = build.go("ground");
-        ground_box(ground.transform, "ground_1", -40, f1 + 60, 0);
+        ground_box(ground.transform, "ground_1", -500, f1 + 60, 0);
         ground_box(ground.transform, "ground_2", f1 + 72, f2 + 50, -6);
-        ground_box(ground.transform, "ground_3", f2 + 68, f3 + 200, -28);
+        ground_box(ground.transform, "ground_3", f2 + 68, f3 + 300, -36);
 
         GameManager gm = build.add<GameManager>(build.go("GameManager"));
         gm.finish_point_1_star = build.go("flag_1_star");
@@ -60,7 +60,7 @@ public static partial class scenes
         gm.finish_point_2_star = build.go("flag_2_star");
         gm.finish_point_2_star.transform.position = new Vector3(f2, -6, 0);
         gm.finish_point_3_star = build.go("flag_3_star");
-        gm.finish_point_3_star.transform.position = new Vector3(f3, -28, 0);
+        gm.finish_point_3_star.transform.position = new Vector3(f3, -36, 0);
 
         GameObject car = build_car();
         GameObject cam = build.go("Main Camera");

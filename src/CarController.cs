@@ -165,9 +165,10 @@ public class CarController : MonoBehaviour
 		transform.Rotate(0, 0, turn * Time.deltaTime);
 		fly_distance = transform.position.x - fly_start_x;
 
-		float fall = STEP_UP + Mathf.Abs(rb.velocity.y) * Time.deltaTime;
-		float head_depth = depth_in_ground(head, head_radius, fall);
-		float wheel_depth = Mathf.Max(depth_in_ground(wheel_back, wheel_radius, fall), depth_in_ground(wheel_front, wheel_radius, fall));
+		// Looks for the ground from above this frame's fall, so a fast fall cannot pass through it.
+		float look_above = STEP_UP + Mathf.Abs(rb.velocity.y) * Time.deltaTime;
+		float head_depth = depth_in_ground(head, head_radius, look_above);
+		float wheel_depth = Mathf.Max(depth_in_ground(wheel_back, wheel_radius, look_above), depth_in_ground(wheel_front, wheel_radius, look_above));
 		if (head_depth >= 0 && head_depth >= wheel_depth)
 		{
 			driver_down();

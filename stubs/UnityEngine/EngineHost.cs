@@ -61,15 +61,10 @@ namespace UnityEngine
             List<MonoBehaviour> all = active.SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour b in all)
                 if (!b.started && b.awoken && b.isActiveAndEnabled) { b.started = true; send(b, "Start"); }
-            if (Time.timeScale > 0)
-            {
-                foreach (MonoBehaviour b in all) if (b.started && b.isActiveAndEnabled) send(b, "FixedUpdate");
-                Physics2D.step(Time.deltaTime, active);
-            }
+            if (Time.timeScale > 0) Physics2D.step(Time.deltaTime, active);
             foreach (MonoBehaviour b in all) if (b.started && b.isActiveAndEnabled) send(b, "Update");
             run_coroutines(false);
             run_invokes();
-            foreach (MonoBehaviour b in all) if (b.started && b.isActiveAndEnabled) send(b, "LateUpdate");
             run_coroutines(true);
             flush_destroys();
             if (pending_scene != null)
@@ -126,7 +121,6 @@ namespace UnityEngine
         internal static bool can_live(GameObject g) => !building && asset_depth == 0 && !g.destroyed && g.transform.root.gameObject.scene_handle != ASSET;
         internal static IEnumerable<GameObject> all_objects() => Roots().SelectMany(g => g.tree(true));
         internal static List<Transform> root_transforms(Transform t) => t.gameObject.scene_handle == ASSET ? null : roots;
-        internal static Scene scene_struct(int h) => h == DDOL ? new Scene("DontDestroyOnLoad", -1) : new Scene(scene_name, scene_index);
 
         internal static void created(GameObject g)
         {
@@ -193,7 +187,7 @@ namespace UnityEngine
             foreach (Component c in g.comps.ToArray())
                 if (c is MonoBehaviour b)
                 {
-                    stop_coroutines(b, _ => true);
+                    stop_coroutines(b);
                     if (b.enable_called) { b.enable_called = false; send(b, "OnDisable"); }
                 }
             foreach (Transform t in g.transform.children.ToArray()) if (t.gameObject.activeSelf) deactivate(t.gameObject);
@@ -238,7 +232,7 @@ namespace UnityEngine
             }
             else o.destroyed = true;
         }
-        static void forget(MonoBehaviour b) { stop_coroutines(b, _ => true); invokes.RemoveAll(i => i.owner == b); }
+        static void forget(MonoBehaviour b) { stop_coroutines(b); invokes.RemoveAll(i => i.owner == b); }
 
         // ---------- messages ----------
         static readonly Dictionary<(Type, string, int), MethodInfo> method_cache = new Dictionary<(Type, string, int), MethodInfo>();
@@ -266,7 +260,7 @@ namespace UnityEngine
         }
 
         // ---------- coroutines ----------
-        internal static Coroutine start_coroutine(MonoBehaviour b, IEnumerator routine, string method)
+        internal static Coroutine start_coroutine(MonoBehaviour b, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!b.gameObject.activeInHierarchy || b.destroyed)
@@ -274,7 +268,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{b.name}' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = b, root = routine, method = method };
+            var co = new Coroutine { owner = b };
             co.stack.Push(routine);
             coroutines.Add(co);
             advance(co);
@@ -320,9 +314,9 @@ namespace UnityEngine
             }
             coroutines.RemoveAll(c => c.done);
         }
-        internal static void stop_coroutines(MonoBehaviour b, Func<Coroutine, bool> which)
+        static void stop_coroutines(MonoBehaviour b)
         {
-            foreach (Coroutine co in coroutines) if (co.owner == b && which(co)) co.done = true;
+            foreach (Coroutine co in coroutines) if (co.owner == b) co.done = true;
         }
 
         // ---------- Invoke ----------
@@ -332,8 +326,6 @@ namespace UnityEngine
             if (m == null) { Debug.LogError($"Trying to Invoke method: {b.GetType().Name}.{name} couldn't be called."); return; }
             invokes.Add(new invoke_item { owner = b, method = m, due = Time.time + time });
         }
-        internal static void cancel_invoke(MonoBehaviour b, string name) => invokes.RemoveAll(i => i.owner == b && (name == null || i.method.Name == name));
-        internal static bool is_invoking(MonoBehaviour b, string name) => invokes.Any(i => i.owner == b && (name == null || i.method.Name == name));
         static void run_invokes()
         {
             foreach (invoke_item i in invokes.ToArray())

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -30,7 +29,6 @@ namespace UnityEngine
 
         /// <summary>Removes the object at the end of the frame (or after t seconds of game time).</summary>
         public static void Destroy(Object obj, float t = 0f) { if (!is_null(obj)) EngineHost.destroy_later(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!is_null(obj)) EngineHost.destroy_now(obj); }
         public static void DontDestroyOnLoad(Object target) => EngineHost.dont_destroy(target);
 
         public static Object Instantiate(Object original) => EngineHost.instantiate(original, null, false, null, null);
@@ -91,7 +89,6 @@ namespace UnityEngine
         public bool CompareTag(string t) => m_Tag == t;
         public bool activeSelf => m_IsActive;
         public bool activeInHierarchy => m_IsActive && (m_Transform.m_Parent == null || m_Transform.m_Parent.m_GameObject.activeInHierarchy);
-        public SceneManagement.Scene scene => EngineHost.scene_struct(transform.root.gameObject.scene_handle);
 
         /// <summary>Activation runs Awake/OnEnable (first time) or OnDisable down the hierarchy at once.</summary>
         public void SetActive(bool value)
@@ -118,7 +115,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => comps.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => comps.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
         public Component[] GetComponents(Type type) => comps.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
         public T[] GetComponents<T>() => comps.OfType<T>().Where(c => !((Component)(object)c).destroyed).ToArray();
         public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
@@ -141,10 +137,6 @@ namespace UnityEngine
             return default;
         }
 
-        /// <summary>First active object with the name (a "/" path is matched from a root).</summary>
-        public static GameObject Find(string name) => name.Contains("/")
-            ? EngineHost.Roots().Select(r => r.activeSelf && name.StartsWith(r.name + "/") ? r.transform.Find(name.Substring(r.name.Length + 1)) : null).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject
-            : EngineHost.all_objects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) => EngineHost.all_objects().Where(g => g.m_Tag == tag && g.activeInHierarchy).ToArray();
     }
@@ -185,23 +177,8 @@ namespace UnityEngine
 
         public static void print(object message) => Debug.Log(message);
 
-        public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.start_coroutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = EngineHost.find_method(GetType(), methodName, value == null ? 0 : 1);
-            if (m == null) { Debug.LogError($"Coroutine '{methodName}' couldn't be started!"); return null; }
-            return EngineHost.start_coroutine(this, (IEnumerator)m.Invoke(this, value == null ? null : new[] { value }), methodName);
-        }
-        public void StopCoroutine(Coroutine routine) => EngineHost.stop_coroutines(this, c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => EngineHost.stop_coroutines(this, c => c.root == routine);
-        public void StopCoroutine(string methodName) => EngineHost.stop_coroutines(this, c => c.method == methodName);
-        public void StopAllCoroutines() => EngineHost.stop_coroutines(this, c => true);
+        public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.start_coroutine(this, routine);
 
         public void Invoke(string methodName, float time) => EngineHost.invoke(this, methodName, time);
-        public void CancelInvoke() => EngineHost.cancel_invoke(this, null);
-        public void CancelInvoke(string methodName) => EngineHost.cancel_invoke(this, methodName);
-        public bool IsInvoking() => EngineHost.is_invoking(this, null);
-        public bool IsInvoking(string methodName) => EngineHost.is_invoking(this, methodName);
     }
 }

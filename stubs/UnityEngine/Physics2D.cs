@@ -6,51 +6,26 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
 
     /// <summary>Moves its transform by velocity; Dynamic bodies also take gravity, forces and drag.</summary>
     public class Rigidbody2D : Component
     {
         [SerializeField] RigidbodyType2D m_BodyType = RigidbodyType2D.Dynamic;
         public float mass = 1f, gravityScale = 1f, drag = 0f, angularDrag = 0.05f;
-        public bool useAutoMass, simulated = true, freezeRotation;
-        Vector2 m_Velocity, force, move_to;
-        float m_AngularVelocity, torque, turn_to;
-        bool moving, turning;
+        public bool useAutoMass;
+        Vector2 m_Velocity, force;
 
-        public RigidbodyType2D bodyType { get => m_BodyType; set { m_BodyType = value; if (value == RigidbodyType2D.Static) { m_Velocity = Vector2.zero; m_AngularVelocity = 0; } } }
-        public bool isKinematic { get => m_BodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
+        public RigidbodyType2D bodyType { get => m_BodyType; set { m_BodyType = value; if (value == RigidbodyType2D.Static) m_Velocity = Vector2.zero; } }
         public Vector2 velocity { get => m_Velocity; set { if (m_BodyType != RigidbodyType2D.Static) m_Velocity = value; } }
-        public float angularVelocity { get => m_AngularVelocity; set { if (m_BodyType != RigidbodyType2D.Static) m_AngularVelocity = value; } }
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public float rotation { get => transform.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0, 0, value); }
-        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (m_BodyType != RigidbodyType2D.Dynamic) return;
-            if (mode == ForceMode2D.Force) force += f; else m_Velocity += f / mass;
-        }
-        public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (m_BodyType != RigidbodyType2D.Dynamic) return;
-            if (mode == ForceMode2D.Force) torque += t; else m_AngularVelocity += t / mass * Mathf.Rad2Deg;
-        }
-        public void MovePosition(Vector2 p) { move_to = p; moving = true; }
-        public void MoveRotation(float angle) { turn_to = angle; turning = true; }
+        /// <summary>A continuous force, applied over the next step (Dynamic bodies only).</summary>
+        public void AddForce(Vector2 f) { if (m_BodyType == RigidbodyType2D.Dynamic) force += f; }
 
         internal void step(float dt)
         {
-            if (m_BodyType == RigidbodyType2D.Static || !simulated) { force = Vector2.zero; torque = 0; return; }
             if (m_BodyType == RigidbodyType2D.Dynamic)
-            {
-                m_Velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
-                m_Velocity *= 1f / (1f + drag * dt);
-                m_AngularVelocity += torque / mass * Mathf.Rad2Deg * dt;
-                m_AngularVelocity *= 1f / (1f + angularDrag * dt);
-            }
-            force = Vector2.zero; torque = 0;
-            if (moving) { position = move_to; moving = false; } else position += m_Velocity * dt;
-            if (freezeRotation) m_AngularVelocity = 0;
-            if (turning) { rotation = turn_to; turning = false; } else if (m_AngularVelocity != 0) rotation += m_AngularVelocity * dt;
+                m_Velocity = (m_Velocity + (Physics2D.gravity * gravityScale + force / mass) * dt) / (1f + drag * dt);
+            force = Vector2.zero;
+            if (m_BodyType != RigidbodyType2D.Static) transform.position += (Vector3)(m_Velocity * dt);
         }
     }
 
@@ -73,23 +48,17 @@ namespace UnityEngine
                 return b;
             }
         }
-        public bool OverlapPoint(Vector2 point) { Bounds b = bounds; return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y; }
         internal static Vector2[] box(Vector2 c, Vector2 half) => new[] { c - half, c + half, new Vector2(c.x - half.x, c.y + half.y), new Vector2(c.x + half.x, c.y - half.y) };
     }
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Vector2[] local_points() => box(offset, size / 2f);
     }
     public class CircleCollider2D : Collider2D
     {
         public float radius = 0.5f;
         internal override Vector2[] local_points() => box(offset, new Vector2(radius, radius));
-    }
-    public class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points = box(Vector2.zero, new Vector2(0.5f, 0.5f));
-        internal override Vector2[] local_points() => points.Length > 0 ? points.Select(p => p + offset).ToArray() : box(offset, Vector2.zero);
     }
 
     public struct RaycastHit2D
@@ -98,9 +67,6 @@ namespace UnityEngine
         public Vector2 point { get; internal set; }
         public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
-        public float fraction { get; internal set; }
-        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
-        public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -142,7 +108,7 @@ namespace UnityEngine
                     miss = tmin > tmax;
                 }
                 if (!miss)
-                    hits.Add(new RaycastHit2D { collider = c, distance = tmin, point = origin + d * tmin, normal = n, fraction = float.IsInfinity(distance) ? 0 : tmin / distance });
+                    hits.Add(new RaycastHit2D { collider = c, distance = tmin, point = origin + d * tmin, normal = n });
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
