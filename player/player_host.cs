@@ -29,6 +29,21 @@ public static class player_host
         EngineHost.Reset();
         EngineHost.LoadFirstScene("Home");
         EngineHost.Run(0.5f);
+        settle_requests();
+    }
+
+    /// <summary>
+    /// Lets frames pass in real time while web requests are on the wire (at most 5 s), as on a device.
+    /// </summary>
+    static void settle_requests()
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (UnityEngine.Networking.UnityWebRequest.in_flight > 0 && clock.ElapsedMilliseconds < 5000)
+        {
+            System.Threading.Thread.Sleep(5);
+            EngineHost.Step();
+        }
+        EngineHost.Step();
     }
 
     /// <summary>
@@ -69,6 +84,7 @@ public static class player_host
                         EngineHost.Drag(target, number(p, 2));
                     }
                     EngineHost.Run(SETTLE);
+                    settle_requests();
                     return "";
                 default: return "error: unknown command '" + p[0] + "' (look, tap NAME, hold NAME SECONDS, drag NAME DX, wait SECONDS, quit)";
             }

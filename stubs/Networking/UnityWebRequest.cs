@@ -31,6 +31,9 @@ namespace UnityEngine.Networking
 		public string error { get; private set; }
 		public bool isNetworkError { get { return network_error; } }
 		public bool isHttpError { get { return http_error; } }
+		/// <summary>Requests still on the wire; the host lets frames pass while there are any, as a device's clock would.</summary>
+		public static int in_flight { get { return Volatile.Read(ref sending); } }
+		static int sending;
 
 		public UnityWebRequest(string url, string method)
 		{
@@ -50,6 +53,7 @@ namespace UnityEngine.Networking
 				throw new InvalidOperationException("UnityWebRequest has already been sent; each request can only be sent once");
 			}
 			operation = new UnityWebRequestAsyncOperation();
+			Interlocked.Increment(ref sending);
 			Task.Run(send);
 			return operation;
 		}
@@ -82,6 +86,7 @@ namespace UnityEngine.Networking
 			}
 			operation.progress = 1f;
 			operation.isDone = true;
+			Interlocked.Decrement(ref sending);
 		}
 
 		public void Dispose()
