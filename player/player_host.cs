@@ -114,7 +114,8 @@ public static class player_host
 
     static IEnumerable<KeyValuePair<string, GameObject>> walk(GameObject g, string path)
     {
-        if (!g.activeSelf) yield break;
+        // Inactive or shrunk to nothing (scale 0 hides an object as well): not drawn, not tappable.
+        if (!g.activeSelf || g.transform.localScale.x == 0f || g.transform.localScale.y == 0f) yield break;
         yield return new KeyValuePair<string, GameObject>(path, g);
         foreach (Transform c in g.transform)
         {

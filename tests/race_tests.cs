@@ -104,11 +104,11 @@ public class race_tests
     {
         race(("NO2_amount", 1));
         test_host.run("tap NO2_btn", "wait 1");
-        Assert.Equal("x0", test_host.text("NO2_amount_txt"));
         Assert.True(CarController.Instance.RPM_percent > 0, "NO2 pushes the car");
-        Assert.Equal(Vector3.zero, test_host.find("NO2_btn").transform.localScale);
-        test_host.run("wait 7", "tap NO2_btn", "wait 0.5");
-        Assert.Equal(Vector3.one, test_host.find("NO2_btn").transform.localScale);
+        Assert.False(test_host.shown("NO2_btn"), "the button hides after a boost");
+        test_host.run("wait 7");
+        Assert.Equal("x0", test_host.text("NO2_amount_txt"));
+        test_host.run("tap NO2_btn", "wait 0.5");
         Assert.Equal(0, game_controller.NO2_amount);
         Assert.True(test_host.find("NO2_amount_txt").transform.localScale.x > 1, "empty tap pops the counter");
 
