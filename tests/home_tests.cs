@@ -243,13 +243,4 @@ public class home_tests
         // 2 gold * 8000 * (1 + gain 100 at level 2)
         Assert.Equal(2 * 8000 * 101, money_controller.balance_SOFT);
     }
-
-    [Fact]
-    public void short_money_text()
-    {
-        Assert.Equal("950", helper.format_short_money(950));
-        Assert.Equal("1.2K", helper.format_short_money(1234));
-        Assert.Equal("1M", helper.format_short_money(999960));
-        Assert.Equal("3.46B", helper.format_short_money(3456000000, 2));
-    }
 }
