@@ -84,7 +84,7 @@ public class effect_earning_controller : MonoBehaviour
 			}
 			else
 			{
-				new_or_prefab = resources_controller_v1.load_prefab_CLONE(path_prefab, effect_earning_container.transform);
+				new_or_prefab = resources_controller_v1.load_prefab_CLONE(path_prefab, effect_earning_container.transform, true);
 			}
 			effect_earning ae = new_or_prefab.GetComponent<effect_earning>();
 			ae.type = type;
@@ -123,7 +123,7 @@ public class effect_earning_controller : MonoBehaviour
 		}
 
 		// No inited... init new if not found...
-		GameObject obj = resources_controller_v1.load_prefab_CLONE("effect/coins/effect_coins_text", effect_earning_container.transform);
+		GameObject obj = resources_controller_v1.load_prefab_CLONE("effect/coins/effect_coins_text", effect_earning_container.transform, true);
 		effect_coins_text ect = obj.GetComponent<effect_coins_text>();
 		ect.count_use = 1;
 		ect.name = ect.ToString();

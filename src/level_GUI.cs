@@ -14,13 +14,6 @@ public class level_GUI : popup_core
     public Text bonus_txt;
     public GameObject claim_btn;
 
-    public static level_GUI Instance { get; private set; }
-
-    void Awake()
-    {
-        Instance = this;
-    }
-
     public static void load()
     {
         GameObject go = resources_controller_v1.load_prefab_CLONE("popup/level_GUI", helper.GUI.transform);

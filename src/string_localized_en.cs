@@ -25,11 +25,9 @@ public partial class string_localized
 }
 
 /// <summary>
-/// One entry of LIST_LANGUAGE_OBJ: the language id (EN, RU, ... constants) and its shown name.
+/// One entry of LIST_LANGUAGE_OBJ (the list is declared, nothing fills or reads it yet).
 /// </summary>
 [System.Serializable]
 public class language_obj
 {
-    public string language;
-    public string display_name;
 }
