@@ -1,15 +1,6 @@
-// Stand-in for the Facebook SDK (Facebook.Unity): GameManager only imports it. It prints what it is asked.
+// Stand-in for the Facebook SDK (Facebook.Unity): GameManager only imports it and calls nothing
+// from it. The namespace lives in another assembly, so it needs one type to exist.
 namespace Facebook.Unity
 {
-	public static class FB
-	{
-		public static bool IsInitialized { get; private set; }
-
-		public static void Init(System.Action onInitComplete = null)
-		{
-			UnityEngine.Debug.Log("[facebook] init");
-			IsInitialized = true;
-			onInitComplete?.Invoke();
-		}
-	}
+	public static class FB { }
 }

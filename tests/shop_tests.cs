@@ -80,7 +80,7 @@ public class shop_tests
         Assert.False(VIP_controller.is_bought);
         Assert.False(starter_controller.is_bought);
         Assert.False(money_controller.is_remove_ads);
-        Assert.Equal(0, PlayerPrefs.GetInt("Car1"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Car" + starter_controller.CAR_INDEX));
     }
 
     [Fact]

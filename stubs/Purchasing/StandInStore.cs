@@ -8,12 +8,14 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("tests")]
+
 namespace UnityEngine.Purchasing
 {
 	public static class StandInStore
 	{
-		/// <summary>Set only by tests: purchases then succeed. Nothing in the game sets it.</summary>
-		public static bool answer_paid;
+		/// <summary>Set only by tests (internal, seen by the tests assembly alone): purchases then succeed.</summary>
+		internal static bool answer_paid;
 
 		public static string catalog_path
 		{

@@ -19,10 +19,8 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
+	/// <summary>Named by IAdLoaderClient; the game loads no native ads, so it carries nothing.</summary>
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	/// <summary>Named by IAdLoaderClient; the game loads no native ads, so it carries nothing.</summary>
 	public class CustomNativeEventArgs : EventArgs { }
