@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>
 /// Jobs 7 and 8 (race; NO2, pause, game over) on Level0, started from the garage, plus GameManager's
 /// rules: spawn placement, stars, the fuel refill clamp and pool reuse. Level0: ground top 0 up to
-/// 510 m, -6 from 522 m, -36 from 968 m; flags at 450, 900, 1400 m.
+/// 510 m, -6 up to 950 m, -36 beyond; flags at 450, 900, 1400 m.
 /// </summary>
 public class race_tests
 {
@@ -35,6 +35,7 @@ public class race_tests
         Assert.NotEqual("0m", test_host.text("play_GUI/distance_txt"));
         Assert.NotEqual(0f, gm.gauge_speed.transform.Find("needle").localEulerAngles.z);
         Assert.True(gm.TotalFuel < 100);
+        Assert.NotEqual(0f, gm.gauge_fuel.transform.Find("needle").localEulerAngles.z);
 
         gm.TotalFuel = 40;
         put_car(370, 0);
@@ -97,6 +98,16 @@ public class race_tests
         Assert.False(gm.isDead);
         Assert.False(game_controller.Instance.is_wing_work_level_1 || game_controller.Instance.is_wing_work_level_2);
         Assert.True(money_controller.balance_SOFT >= balance + 240, "40 + 200 coins of fly bonus");
+    }
+
+    [Fact]
+    public void a_car_too_slow_for_the_jump_still_lands_below_the_ledge()
+    {
+        race(("level_stars0", 1));
+        put_car(507, 0);
+        test_host.run("hold gas 0.5", "wait 3");
+        Assert.InRange(car.position.y, -5.5f, -4.5f);
+        Assert.False(gm.is_end_game);
     }
 
     [Fact]
