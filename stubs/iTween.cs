@@ -13,7 +13,7 @@ public class iTween : MonoBehaviour
 	kind type;
 	Vector3 from, to;
 	float duration = 1f, delay, elapsed;
-	bool ignore_timescale, started;
+	bool ignore_timescale, tween_started;
 	Func<float, float> ease = ease_out_expo;
 
 	/// <summary>Builds the argument table from name, value pairs.</summary>
@@ -87,10 +87,10 @@ public class iTween : MonoBehaviour
 			delay -= dt;
 			return;
 		}
-		if (!started)
+		if (!tween_started)
 		{
 			// the start value is taken when the tween begins, after its delay
-			started = true;
+			tween_started = true;
 			from = type == kind.move ? transform.position : transform.localScale;
 		}
 		elapsed += dt;
