@@ -28,6 +28,9 @@ public class badge_sign : MonoBehaviour
         refresh();
     }
 
+    /// <summary>
+    /// UpgradeCar and map_data destroy just this component, so the badge image goes with it.
+    /// </summary>
     void OnDestroy()
     {
         if (sign != null) Destroy(sign);

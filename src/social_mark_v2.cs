@@ -7,13 +7,11 @@ using UnityEngine;
 public class social_mark_v2
 {
     public string name;
-    public string text;
     public float bonus_usd;
 
     public social_mark_v2(string name, string text, float usd)
     {
         this.name = name;
-        this.text = text;
         this.bonus_usd = usd;
     }
 
