@@ -84,7 +84,6 @@ namespace UnityEngine.Networking
 				error = "Cannot connect to destination host (" + e.Message + ")";
 				network_error = true;
 			}
-			operation.progress = 1f;
 			operation.isDone = true;
 			Interlocked.Decrement(ref sending);
 		}

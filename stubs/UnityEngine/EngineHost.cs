@@ -16,7 +16,6 @@ namespace UnityEngine
         /// <summary>Length of one frame (Step) in seconds.</summary>
         public static float FixedDeltaTime = 1f / 30f;
 
-        static readonly List<string> scene_names = new List<string>();
         static readonly Dictionary<string, Action> scene_builds = new Dictionary<string, Action>();
         static readonly Dictionary<string, Func<Object>> resource_builds = new Dictionary<string, Func<Object>>();
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -29,12 +28,11 @@ namespace UnityEngine
         static string pending_scene;
         static AsyncOperation pending_op;
         internal static string scene_name = "";
-        internal static int scene_index = -1;
 
         class invoke_item { public MonoBehaviour owner; public MethodInfo method; public float due; }
 
         // ---------- registries and host control ----------
-        public static void RegisterScene(string name, Action build) { if (!scene_builds.ContainsKey(name)) scene_names.Add(name); scene_builds[name] = build; }
+        public static void RegisterScene(string name, Action build) => scene_builds[name] = build;
         public static void RegisterResource(string path, Func<Object> build) => resource_builds[path] = build;
 
         /// <summary>Destroys everything (scene and DontDestroyOnLoad), clears time and queues, reloads PlayerPrefs; registries stay.</summary>
@@ -44,7 +42,7 @@ namespace UnityEngine
             foreach (Object a in assets.Values) a.destroyed = true;
             roots.Clear(); coroutines.Clear(); invokes.Clear(); destroy_queue.Clear(); assets.Clear();
             pending_scene = null; pending_op = null; building = false; asset_depth = 0;
-            scene_name = ""; scene_index = -1;
+            scene_name = "";
             Time.reset();
             Physics2D.contacts.Clear();
             PlayerPrefs.load();
@@ -72,7 +70,7 @@ namespace UnityEngine
                 string n = pending_scene; AsyncOperation op = pending_op;
                 pending_scene = null; pending_op = null;
                 load_now(n);
-                if (op != null) { op.isDone = true; op.progress = 1f; }
+                if (op != null) op.isDone = true;
             }
         }
 
@@ -101,7 +99,7 @@ namespace UnityEngine
         {
             Vector3 p = go.transform.position;
             if (!(go.transform is RectTransform) && Camera.main != null) p = Camera.main.WorldToScreenPoint(p);
-            return new PointerEventData(EventSystem.current) { position = p, pressPosition = p, pointerPress = go };
+            return new PointerEventData(EventSystem.current) { position = p };
         }
         static bool valid_handler<T>(Component c) => c is T && !c.destroyed && (!(c is Behaviour b) || b.isActiveAndEnabled);
         static GameObject handler<T>(GameObject go)
@@ -337,7 +335,7 @@ namespace UnityEngine
         }
 
         // ---------- instantiate ----------
-        internal static Object instantiate(Object original, Transform parent, bool world, Vector3? pos, Quaternion? rot)
+        internal static Object instantiate(Object original, Transform parent)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -346,26 +344,25 @@ namespace UnityEngine
             GameObject copy = Serialization.clone_tree(src, map);
             copy.name = src.name + "(Clone)";
             Transform ct = copy.transform;
-            Vector3 wpos = pos ?? src.transform.position;
-            Quaternion wrot = rot ?? src.transform.rotation;
+            Vector3 wpos = src.transform.position;
+            Quaternion wrot = src.transform.rotation;
             copy.scene_handle = asset_depth > 0 ? ASSET : handle;
             if (parent != null) { ct.m_Parent = parent; parent.children.Add(ct); }
             else if (copy.scene_handle != ASSET) roots.Add(ct);
-            if (parent == null || world) { ct.position = wpos; ct.rotation = wrot; }
+            if (parent == null) { ct.position = wpos; ct.rotation = wrot; }
             if (can_live(copy) && copy.activeInHierarchy) activate(copy);
             return original is GameObject ? copy : map[original];
         }
 
         // ---------- scenes and resources ----------
         internal static bool has_scene(string name) => scene_builds.ContainsKey(name);
-        internal static string scene_at(int index) => index >= 0 && index < scene_names.Count ? scene_names[index] : null;
         internal static void request_load(string name, AsyncOperation op) { pending_scene = name; pending_op = op; }
         static void load_now(string name)
         {
             if (!has_scene(name)) { Debug.LogError($"Scene '{name}' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded."); return; }
             foreach (Transform r in roots.ToArray()) if (r.gameObject.scene_handle != DDOL) destroy_now(r.gameObject);
             handle++;
-            scene_name = name; scene_index = scene_names.IndexOf(name);
+            scene_name = name;
             var before = new HashSet<Transform>(roots);
             building = true;
             try { scene_builds[name](); }

@@ -11,7 +11,7 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
     public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
-    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
+    public enum PersistentListenerMode { EventDefined, Void, Int }
 
     /// <summary>A listener stored with the object (as the editor stores one): target, method name, fixed argument.</summary>
     [Serializable]
@@ -21,23 +21,15 @@ namespace UnityEngine.Events
         public string m_MethodName;
         public PersistentListenerMode m_Mode;
         public int m_IntArgument;
-        public float m_FloatArgument;
-        public string m_StringArgument;
-        public bool m_BoolArgument;
-
-        static readonly Dictionary<PersistentListenerMode, Type> arg_type = new Dictionary<PersistentListenerMode, Type> {
-            { PersistentListenerMode.Int, typeof(int) }, { PersistentListenerMode.Float, typeof(float) },
-            { PersistentListenerMode.String, typeof(string) }, { PersistentListenerMode.Bool, typeof(bool) } };
 
         internal void invoke(object[] event_args, Type[] event_types)
         {
             if (m_Target == null) return;
             object[] args = m_Mode == PersistentListenerMode.Void ? new object[0]
                 : m_Mode == PersistentListenerMode.EventDefined ? event_args
-                : new[] { m_Mode == PersistentListenerMode.Int ? m_IntArgument : m_Mode == PersistentListenerMode.Float ? m_FloatArgument
-                        : m_Mode == PersistentListenerMode.Bool ? (object)m_BoolArgument : m_StringArgument };
+                : new object[] { m_IntArgument };
             Type[] types = m_Mode == PersistentListenerMode.EventDefined ? event_types
-                : m_Mode == PersistentListenerMode.Void ? Type.EmptyTypes : new[] { arg_type[m_Mode] };
+                : m_Mode == PersistentListenerMode.Void ? Type.EmptyTypes : new[] { typeof(int) };
             MethodInfo m = null;
             for (Type t = m_Target.GetType(); m == null && t != null; t = t.BaseType)
                 m = t.GetMethod(m_MethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, types, null);
@@ -60,18 +52,12 @@ namespace UnityEngine.Events
         {
             if (!(call.Target is Object target) || call.Method.IsStatic)
                 throw new ArgumentException("A persistent listener must be a method of a UnityEngine.Object (not a lambda or a static method).");
-            var pc = new PersistentCall { m_Target = target, m_MethodName = call.Method.Name, m_Mode = mode, m_StringArgument = "" };
+            var pc = new PersistentCall { m_Target = target, m_MethodName = call.Method.Name, m_Mode = mode };
             if (arg is int i) pc.m_IntArgument = i;
-            if (arg is float f) pc.m_FloatArgument = f;
-            if (arg is string s) pc.m_StringArgument = s;
-            if (arg is bool b) pc.m_BoolArgument = b;
             m_PersistentCalls.Add(pc);
         }
         public void AddPersistentListener(UnityAction call) => add_persistent(call, PersistentListenerMode.Void, null);
         public void AddPersistentListener(UnityAction<int> call, int argument) => add_persistent(call, PersistentListenerMode.Int, argument);
-        public void AddPersistentListener(UnityAction<float> call, float argument) => add_persistent(call, PersistentListenerMode.Float, argument);
-        public void AddPersistentListener(UnityAction<string> call, string argument) => add_persistent(call, PersistentListenerMode.String, argument);
-        public void AddPersistentListener(UnityAction<bool> call, bool argument) => add_persistent(call, PersistentListenerMode.Bool, argument);
 
         /// <summary>Persistent calls first, then runtime listeners.</summary>
         protected void invoke_persistent(object[] args, params Type[] types) { foreach (PersistentCall pc in m_PersistentCalls.ToArray()) pc.invoke(args, types); }
@@ -81,7 +67,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke()
         {
             invoke_persistent(new object[0]);
@@ -93,7 +78,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         /// <summary>A persistent listener that receives the event's own argument.</summary>
         public void AddPersistentListener(UnityAction<T0> call) => add_persistent(call, PersistentListenerMode.EventDefined, null);
         public void Invoke(T0 arg0)

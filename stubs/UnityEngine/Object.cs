@@ -31,16 +31,11 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f) { if (!is_null(obj)) EngineHost.destroy_later(obj, t); }
         public static void DontDestroyOnLoad(Object target) => EngineHost.dont_destroy(target);
 
-        public static Object Instantiate(Object original) => EngineHost.instantiate(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => EngineHost.instantiate(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => EngineHost.instantiate(original, parent, instantiateInWorldSpace, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => EngineHost.instantiate(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => EngineHost.instantiate(original, parent, true, position, rotation);
+        public static Object Instantiate(Object original) => EngineHost.instantiate(original, null);
+        /// <summary>Under parent, keeping the original's local position, rotation and scale (worldPositionStays false).</summary>
+        public static Object Instantiate(Object original, Transform parent) => EngineHost.instantiate(original, parent);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
         /// <summary>Components of the type on active objects of the loaded scenes.</summary>
         public static Object[] FindObjectsOfType(Type type) => EngineHost.all_objects().Where(g => g.activeInHierarchy).SelectMany(g => g.comps).Where(c => type.IsInstanceOfType(c)).ToArray<Object>();
@@ -103,8 +98,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(type)) return typeof(RectTransform).IsAssignableFrom(type) ? to_rect() : m_Transform;
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { r.m_Type0, r.m_Type1 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             comps.Add(c);
@@ -117,7 +111,6 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component[] GetComponents(Type type) => comps.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
         public T[] GetComponents<T>() => comps.OfType<T>().Where(c => !((Component)(object)c).destroyed).ToArray();
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
         internal IEnumerable<GameObject> tree(bool include_inactive)
         {

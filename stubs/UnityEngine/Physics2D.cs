@@ -7,11 +7,11 @@ namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
 
-    /// <summary>Moves its transform by velocity; Dynamic bodies also take gravity, forces and drag.</summary>
+    /// <summary>Moves its transform by velocity; Dynamic bodies also take gravity and forces.</summary>
     public class Rigidbody2D : Component
     {
         [SerializeField] RigidbodyType2D m_BodyType = RigidbodyType2D.Dynamic;
-        public float mass = 1f, gravityScale = 1f, drag = 0f, angularDrag = 0.05f;
+        public float mass = 1f, gravityScale = 1f, angularDrag = 0.05f;
         public bool useAutoMass;
         Vector2 m_Velocity, force;
 
@@ -23,7 +23,7 @@ namespace UnityEngine
         internal void step(float dt)
         {
             if (m_BodyType == RigidbodyType2D.Dynamic)
-                m_Velocity = (m_Velocity + (Physics2D.gravity * gravityScale + force / mass) * dt) / (1f + drag * dt);
+                m_Velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
             force = Vector2.zero;
             if (m_BodyType != RigidbodyType2D.Static) transform.position += (Vector3)(m_Velocity * dt);
         }
@@ -113,7 +113,7 @@ namespace UnityEngine
             return hits.OrderBy(h => h.distance).ToArray();
         }
 
-        /// <summary>Trigger pairs: bounds overlap and one of the two is a trigger; colliders of one body never pair.</summary>
+        /// <summary>Trigger pairs: bounds overlap, one of the two is a trigger and one has a non-Static body; colliders of one body never pair.</summary>
         internal static void step(float dt, List<GameObject> active)
         {
             active = active.Where(g => !g.destroyed && g.activeInHierarchy).ToList();
@@ -129,8 +129,9 @@ namespace UnityEngine
                     if (!a.isTrigger && !b.isTrigger) continue;
                     Bounds x = boxes[i], y = boxes[j];
                     if (x.min.x > y.max.x || x.max.x < y.min.x || x.min.y > y.max.y || x.max.y < y.min.y) continue;
-                    Rigidbody2D ra = a.attachedRigidbody;
-                    if (ra != null && ra == b.attachedRigidbody) continue;
+                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    if (ra != null && ra == rb) continue;
+                    if ((ra == null || ra.bodyType == RigidbodyType2D.Static) && (rb == null || rb.bodyType == RigidbodyType2D.Static)) continue;
                     now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
             var old = contacts.ToList();

@@ -7,10 +7,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         [SerializeField] float m_OrthographicSize = 5f;
-        [SerializeField] bool m_Orthographic = true;
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
-        public bool orthographic { get => m_Orthographic; set => m_Orthographic = value; }
-        public float aspect => (float)Screen.width / Screen.height;
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main => EngineHost.all_objects().Where(g => g.CompareTag("MainCamera") && g.activeInHierarchy)
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);

@@ -14,17 +14,14 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
-        public static float fixedDeltaTime => EngineHost.FixedDeltaTime;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        internal static void reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
+        internal static void reset() { time = deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; }
         internal static void advance(float dt)
         {
             unscaledDeltaTime = dt; deltaTime = dt * timeScale;
-            time += deltaTime; unscaledTime += dt; realtimeSinceStartup += dt; frameCount++;
+            time += deltaTime; frameCount++;
         }
     }
 
@@ -40,11 +37,8 @@ namespace UnityEngine
             Application.log(text, stack, type);
         }
         public static void Log(object message) => write(LogType.Log, "", message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => write(LogType.Warning, "warning: ", message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => write(LogType.Error, "error: ", message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e)
         {
             string at = e.StackTrace?.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith("at ")) ?? "";
@@ -116,7 +110,6 @@ namespace UnityEngine
     /// <summary>Assets registered by the host (EngineHost.RegisterResource), built once on first load.</summary>
     public static class Resources
     {
-        public static Object Load(string path) => EngineHost.load_resource(path);
         public static T Load<T>(string path) where T : Object
         {
             Object a = EngineHost.load_resource(path);
@@ -140,24 +133,9 @@ namespace UnityEngine
         internal float until;
         internal int frame, serial;
     }
-    /// <summary>Waits while keepWaiting is true (checked once a frame).</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup + 1e-4f < until;
-    }
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; protected internal set; }
-        public float progress { get; protected internal set; }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -168,9 +146,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 }
 
@@ -178,15 +155,14 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        internal Scene(string name) { this.name = name; }
         public string name { get; }
-        public int buildIndex { get; }
     }
 
     /// <summary>Scenes registered by the host; a load takes effect at the end of the current frame.</summary>
     public static class SceneManager
     {
-        public static Scene GetActiveScene() => new Scene(EngineHost.scene_name, EngineHost.scene_index);
+        public static Scene GetActiveScene() => new Scene(EngineHost.scene_name);
         static bool check(string name)
         {
             if (EngineHost.has_scene(name)) return true;
@@ -194,7 +170,6 @@ namespace UnityEngine.SceneManagement
             return false;
         }
         public static void LoadScene(string sceneName) { if (check(sceneName)) EngineHost.request_load(sceneName, null); }
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(EngineHost.scene_at(sceneBuildIndex) ?? "#" + sceneBuildIndex);
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             if (!check(sceneName)) return null;
@@ -202,6 +177,5 @@ namespace UnityEngine.SceneManagement
             EngineHost.request_load(sceneName, op);
             return op;
         }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(EngineHost.scene_at(sceneBuildIndex) ?? "#" + sceneBuildIndex);
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         public virtual Color color { get => m_Color; set => m_Color = value; }
-        public RectTransform rectTransform => (RectTransform)transform;
     }
     public abstract class MaskableGraphic : Graphic { }
 
@@ -66,8 +65,6 @@ namespace UnityEngine.UI
         [SerializeField] RectTransform m_Content;
         [SerializeField] bool m_Horizontal = true, m_Vertical = true;
         public RectTransform content { get => m_Content; set => m_Content = value; }
-        public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
-        public bool vertical { get => m_Vertical; set => m_Vertical = value; }
         public Vector2 velocity { get; set; }
         public void StopMovement() => velocity = Vector2.zero;
         public virtual void OnBeginDrag(PointerEventData eventData) => velocity = Vector2.zero;
