@@ -40,9 +40,9 @@ public static partial class scenes
 
     /// <summary>
     /// Flags at 450, 900 and 1400 m times scale (fuel cans come every 400 m). The ground is flat
-    /// boxes stepping down, each lower one starting where the one above ends, so a car of any speed
-    /// lands: 60 m after the first flag a ledge 6 m high (a jump of about a second), 50 m after the
-    /// second flag a ledge 30 m high (over two seconds in the air).
+    /// boxes stepping down, each lower one running back under the ones above, so a car of any speed,
+    /// or one reversing past a ledge, lands: 60 m after the first flag a ledge 6 m high (a jump of
+    /// about a second), 50 m after the second flag a ledge 30 m high (over two seconds in the air).
     /// </summary>
     static void build_race_level(float scale)
     {
@@ -51,8 +51,8 @@ public static partial class scenes
         float f1 = 450 * scale, f2 = 900 * scale, f3 = 1400 * scale;
         GameObject ground = build.go("ground");
         ground_box(ground.transform, "ground_1", -500, f1 + 60, 0);
-        ground_box(ground.transform, "ground_2", f1 + 60, f2 + 50, -6);
-        ground_box(ground.transform, "ground_3", f2 + 50, f3 + 300, -36);
+        ground_box(ground.transform, "ground_2", -500, f2 + 50, -6);
+        ground_box(ground.transform, "ground_3", -500, f3 + 300, -36);
 
         GameManager gm = build.add<GameManager>(build.go("GameManager"));
         gm.finish_point_1_star = build.go("flag_1_star");
