@@ -85,7 +85,7 @@ public static partial class scenes
         share_GUI sg = build.add<share_GUI>(share);
         build.add<dont_destroy>(share);
         game_controller gc = build.add<game_controller>(share);
-        gc.time_server_url = System.Environment.GetEnvironmentVariable("TIME_SERVER_URL") ?? "http://127.0.0.1:5757/";
+        gc.time_server_url = System.Environment.GetEnvironmentVariable("TIME_SERVER_URL") ?? gc.time_server_url;
         SoundManager sm = build.add<SoundManager>(share);
         sm.mainMusic = build.add<AudioSource>(share);
         sm.levelMusic = build.add<AudioSource>(share);
