@@ -22,9 +22,9 @@ public class receive_GUI_popup : popup_core
     private bool is_pending;
 
     /// <summary>
-    /// hard_index / soft_index pick the icon (-1: that row is hidden). split, when given, tells
-    /// the USD behind gold and behind coins (else usd for both). is_fly_at_once: the earnings fly
-    /// to the header when the popup shows, otherwise when it is collected.
+    /// hard_index / soft_index pick the icon; a row shows when its amount is above 0. split, when
+    /// given, tells the USD behind gold and behind coins (else usd for both). is_fly_at_once: the
+    /// earnings fly to the header when the popup shows, otherwise when it is collected.
     /// </summary>
     public static void load(string title, float hard, int hard_index, double soft, int soft_index, float exp, float usd,
         usd_split split = null, bool is_fly_at_once = false)
@@ -35,8 +35,8 @@ public class receive_GUI_popup : popup_core
         if (gui.is_pending) gui.fly();
 
         gui.title_txt.text = title;
-        gui.hard = hard_index >= 0 ? hard : 0;
-        gui.soft = soft_index >= 0 ? soft : 0;
+        gui.hard = hard;
+        gui.soft = soft;
         gui.exp = exp;
         gui.usd = usd;
         gui.usd_hard = split != null ? split.usd_for_hard : usd;

@@ -135,10 +135,16 @@ public class shop_tests
     public void job11_restore_finds_nothing()
     {
         start_home(null);
-        paid(() => IAP_v1.Instance.RestorePurchases());
-        Assert.Contains(test_host.log, l => l.Contains("restore"));
+        double soft = money_controller.balance_SOFT;
+        Assert.True(IAP_v1.is_ready);
+        IAP_v1.Instance.RestorePurchases();
+        Assert.Contains("[iap] restore: no purchases found", test_host.log);
+        Assert.Contains("IAP: restore done", test_host.log);
+        Assert.False(test_host.shown("receive_GUI"));
         Assert.False(VIP_controller.is_bought);
+        Assert.False(money_controller.is_remove_ads);
         Assert.Equal(0, money_controller.balance_HARD);
+        Assert.Equal(soft, money_controller.balance_SOFT);
     }
 
     [Fact]
@@ -151,6 +157,10 @@ public class shop_tests
         Assert.Equal(game_controller.NO2_MAX, game_controller.NO2_amount);
         Assert.Equal(money_controller.product_5_usd_vip.amount_HARD, money_controller.balance_HARD);
         Assert.True(money_controller.is_remove_ads);
+        // the buyer sees the gold in the popup, then in the header once collected
+        Assert.Equal("+" + money_controller.product_5_usd_vip.amount_HARD, test_host.text("receive_GUI/gold/gold_txt"));
+        test_host.run("tap removed_ads_close_btn", "tap collect_btn", "wait 2");
+        Assert.Equal(helper.format_short_money(money_controller.balance_HARD), test_host.text("header/gold_txt"));
 
         // boosts used up: the next home start refills them
         game_controller.NO2_amount = 0;
