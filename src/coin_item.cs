@@ -48,8 +48,7 @@ public class coin_item : MonoBehaviour
 		if (!enabled || col.GetComponentInParent<CarController>() == null)
 			return;
 
-		double value = money_controller.USD_PER_COIN * money_controller.RATE_usd_SOFT_currency_with_coin_gain();
-		money_controller.balance_SOFT += value;
+		double value = game_controller.pay_coins(money_controller.USD_PER_COIN);
 		effect_earning.spawn_sprite(effect_earning.TYPE.COIN, gameObject, play_GUI.Instance.icon_coin, value, money_controller.USD_PER_COIN);
 
 		enabled = false;

@@ -315,7 +315,7 @@ public class game_controller : MonoBehaviour
 	/// <summary>
 	/// Credits usd as coins (soft currency) and returns the coins paid.
 	/// </summary>
-	static double pay_coins(float usd)
+	public static double pay_coins(float usd)
 	{
 		double coins = usd * money_controller.RATE_usd_SOFT_currency_with_coin_gain();
 		money_controller.balance_SOFT += coins;
