@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -30,21 +29,6 @@ public class shop_tests
     {
         Environment.SetEnvironmentVariable("TIME_SERVER_URL", server != null ? server.url : "http://127.0.0.1:" + free_port() + "/");
         test_host.start(prefs.Length > 0 ? prefs : PAST_INTRO);
-        settle_request();
-    }
-
-    /// <summary>
-    /// Lets the server time request (real HTTP on another thread) finish and its callback run:
-    /// runs frames until done (default: an error logged or the gift button shown), at most ~5 s.
-    /// </summary>
-    static void settle_request(Func<bool> done = null)
-    {
-        done = done ?? (() => test_host.log.Exists(l => l.StartsWith("time server")) || test_host.shown("header/gift_btn"));
-        for (int i = 0; i < 200 && !done(); i++)
-        {
-            Thread.Sleep(25);
-            test_host.run("wait 0.05");
-        }
     }
 
     static void paid(Action work)
@@ -100,7 +84,6 @@ public class shop_tests
             // the same day again: no gift button, a reopened gift pays nothing
             daily_reward_v2.set_server_time(default(DateTime));
             player_host.start();
-            settle_request(() => !daily_reward_v2.is_available());
             Assert.False(test_host.shown("header/gift_btn"));
             daily_reward_v2.load();
             test_host.run("wait 0.1");
@@ -110,7 +93,6 @@ public class shop_tests
             // next day: day 2 pays coins
             server.days = 1;
             player_host.start();
-            settle_request();
             test_host.run("tap gift_btn", "tap day_2/not_received/available/get_btn");
             Assert.True(test_host.shown("day_2/received"));
             Assert.Equal(money_controller.DAILY_REWARD_PRICE_DAY_2 * money_controller.RATE_usd_SOFT_currency_with_coin_gain(),
