@@ -165,13 +165,22 @@ public static partial class scenes
             v.cost_txt = build.text("cost_txt", item.transform);
             v.new_txt = build.text("new_txt", item.transform, "NEW");
             v.best_score_txt = build.text("best_txt", item.transform);
-            GameObject stars = build.go("stars", item.transform);
-            v.stars = build.add<stars_3>(stars);
-            v.stars.stars_on = new GameObject[3];
-            for (int s = 0; s < 3; s++) v.stars.stars_on[s] = build.image("star_" + (s + 1), stars.transform).gameObject;
+            v.stars = stars_view(item.transform);
             md.list_data.Add(new map_data_item { name = MAP_NAMES[i], view = v });
         }
         return map;
+    }
+
+    /// <summary>
+    /// "stars" with the three star images stars_3 turns on.
+    /// </summary>
+    static stars_3 stars_view(Transform parent)
+    {
+        GameObject go = build.go("stars", parent);
+        stars_3 stars = build.add<stars_3>(go);
+        stars.stars_on = new GameObject[3];
+        for (int s = 0; s < 3; s++) stars.stars_on[s] = build.image("star_" + (s + 1), go.transform).gameObject;
+        return stars;
     }
 
     static readonly double[] CAR_PRICES = { 0, 5000, 2000000, 300000000 };

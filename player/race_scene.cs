@@ -253,10 +253,7 @@ public static partial class scenes
         p.reason_txt = build.text("reason_txt", t);
         p.distance_txt = build.text("distance_txt", t);
         p.bonus_txt = build.text("bonus_txt", t);
-        GameObject stars = build.go("stars", t);
-        p.stars = build.add<stars_3>(stars);
-        p.stars.stars_on = new GameObject[3];
-        for (int s = 0; s < 3; s++) p.stars.stars_on[s] = build.image("star_" + (s + 1), stars.transform).gameObject;
+        p.stars = stars_view(t);
         build.button("replay_btn", t, p.replay);
         build.button("home_btn", t, p.home);
         return go;
