@@ -9,6 +9,7 @@ using UnityEngine.UI;
 public class share_GUI : MonoBehaviour
 {
     public GameObject anti_click;
+    private Coroutine hide_anti_click_pending;
 
     public static share_GUI Instance { get; private set; }
 
@@ -34,6 +35,7 @@ public class share_GUI : MonoBehaviour
     /// </summary>
     public void show_anti_click(bool is_border = true, string analytics_refer = "")
     {
+        if (hide_anti_click_pending != null) StopCoroutine(hide_anti_click_pending);
         anti_click.SetActive(true);
         Button b = anti_click.GetComponent<Button>();
         b.onClick.RemoveAllListeners();
@@ -54,7 +56,7 @@ public class share_GUI : MonoBehaviour
     /// </summary>
     public void hide_anti_click(float time_delay = 0)
     {
-        StartCoroutine(hide_anti_click_work(time_delay));
+        hide_anti_click_pending = StartCoroutine(hide_anti_click_work(time_delay));
     }
 
     IEnumerator hide_anti_click_work(float time_delay)

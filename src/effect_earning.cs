@@ -81,9 +81,8 @@ public class effect_earning : MonoBehaviour
 
 		StartCoroutine(init_coin()); // run effect (have yield)
 
-		// Flight starts after the fixed pause plus this coin's wave delay; spawn sets
-		// time_start_wave to 0 after this call, so the delay used here is the value left from the
-		// coin's previous use.
+		// Flight starts after the fixed pause plus this coin's wave delay, which spawn sets before
+		// this call.
 		Invoke("enablemove", time_wait + time_start_wave);
 	}
 
@@ -366,7 +365,6 @@ public class effect_earning : MonoBehaviour
 		foreach (GameObject obj in list_coins)
 		{
 			effect_earning ae = obj.GetComponent<effect_earning>();
-			ae.init_or_refresh(start_point, finish_point, value_per_coin);
 			ae.time_start_wave = 0;
 		}
 
@@ -408,6 +406,10 @@ public class effect_earning : MonoBehaviour
 		{
 			GameObject current = list_coins[part_b_index_avaiable++];
 			current.GetComponent<effect_earning>().time_start_wave = time_wait_start;
+		}
+		foreach (GameObject obj in list_coins)
+		{
+			obj.GetComponent<effect_earning>().init_or_refresh(start_point, finish_point, value_per_coin);
 		}
 		// Returns the last group's delay, which is longer than the first group's delay by 0.1s per
 		// full row.

@@ -13,6 +13,10 @@ public class effect_earning_controller : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+		if (effect_earning_container == null)
+		{
+			effect_earning_container = resources_controller_v1.load_prefab_CLONE("effect/effect_earning_container", transform); // container chứa effect gold at Home GUI.	
+		}
 	}
 
 	private void update_container_statistics()
@@ -23,10 +27,6 @@ public class effect_earning_controller : MonoBehaviour
 
 	void Start()
 	{
-		if (effect_earning_container == null)
-		{
-			effect_earning_container = resources_controller_v1.load_prefab_CLONE("effect/effect_earning_container", transform); // container chứa effect gold at Home GUI.	
-		}
 	}
 
 	private void Update()

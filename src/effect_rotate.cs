@@ -11,6 +11,7 @@ public class effect_rotate : MonoBehaviour
 
 	private float amount_change;
 	private float amount_rotate_per_beat;
+	private float angle_current;
 
 	public float angle_begin;
 	public float angle_end = 45;
@@ -32,6 +33,7 @@ public class effect_rotate : MonoBehaviour
 		amount_rotate_per_beat = number / amount_change;
 
 		gameObject.transform.eulerAngles = new Vector3(0, 0, angle_begin);
+		angle_current = angle_begin;
 	}
 
 	// Update is called once per frame
@@ -42,9 +44,10 @@ public class effect_rotate : MonoBehaviour
 			time = Time.time;
 
 			gameObject.transform.eulerAngles += new Vector3(0, 0, amount_rotate_per_beat);
+			angle_current += amount_rotate_per_beat;
 
 			// chạy xong thì remove script
-			bool is_success = !is_reverse ? gameObject.transform.eulerAngles.z > angle_end : gameObject.transform.eulerAngles.z < angle_end;
+			bool is_success = !is_reverse ? angle_current > angle_end : angle_current < angle_end;
 			if (is_success)
 			{
 				Destroy(gameObject.GetComponent<effect_rotate>());

@@ -45,11 +45,10 @@ public class game_data {
 	}
 
 	/// <summary>
-	/// The step is rounded to two decimals, so the last entry can miss max, e.g. engine (2000 -
-	/// 1200) / 10 = 80 gives 1200 to 1920.
+	/// Even steps of (max - min) / level, e.g. engine (2000 - 1200) / 10 = 80 gives 1200 to 1920.
 	/// </summary>
 	static List<float> generate_list(float min, float max) {
-		float step = float.Parse ( ((max - min) / level).ToString ("F2"));
+		float step = (max - min) / level;
 		List<float> ret = new List<float> ();
 		ret.Add (min);
 		float next = min + step;

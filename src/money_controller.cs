@@ -350,8 +350,8 @@ public class money_controller
 
             for (int i = 0; i < list_level_usd.Count; i++)
             {
-                // Spending beyond the last level's total caps at the top level.
-                if (usd_spend_current > list_level_usd[list_level_usd.Count - 1].usd_request_total)
+                // Spending that reaches the last level's total caps at the top level.
+                if (usd_spend_current >= list_level_usd[list_level_usd.Count - 1].usd_request_total)
                 {
                     return list_level_usd[list_level_usd.Count - 1];
                 }
@@ -361,7 +361,7 @@ public class money_controller
                 }
             }
 
-            // Reached when spend exactly equals the top level's total, which returns level 0.
+            // Not reached: a spend below the top level's total returns inside the loop.
             return list_level_usd[0];
         }
     }
@@ -376,7 +376,7 @@ public class money_controller
 
             for (int i = 0; i < list_level_usd.Count; i++)
             {
-                if (usd_spend_current > list_level_usd[list_level_usd.Count - 1].usd_request_total)
+                if (usd_spend_current >= list_level_usd[list_level_usd.Count - 1].usd_request_total)
                 {
                     return list_level_usd[list_level_usd.Count - 1];
                 }

@@ -168,8 +168,7 @@ public class play_GUI : MonoBehaviour
         if(is_level_2)
         {
             string cheer_wing = "GREAT!";
-            // Assumes helper.random is max-exclusive if case 5 is to be reached only via default;
-            // either way the text and sound stay paired.
+            // helper.random includes max, so a pick of 5 takes the default.
             switch (random_not_duplicate_for_wing(1, 5))
             {
                 case 1:
@@ -185,7 +184,7 @@ public class play_GUI : MonoBehaviour
                     SoundManager.Instance.play_scale(SoundManager.Instance.amazing);
                     break;
                 case 4:
-                    cheer_wing = "GREAT!";
+                    cheer_wing = "WOOHOO!";
                     SoundManager.Instance.play_scale(SoundManager.Instance.woohoo);
                     break;
                 default:

@@ -44,9 +44,9 @@ public class popup_core : MonoBehaviour
 
         transform.SetSiblingIndex(transform.parent.childCount - 1);
         
-        // Analytics name strips a "[n]" or "(...)" prefix, such as one added by the resource use
-        // counter.
-        string popup_name = this.gameObject.name.Replace(" ", "_");
+        // Analytics name strips the engine's "(Clone)" suffix and a "[n]" or "(...)" prefix, such
+        // as one added by the resource use counter.
+        string popup_name = this.gameObject.name.Replace(" ", "_").Replace("(Clone)", string.Empty);
         if(popup_name.Contains("]"))
         {
             popup_name = popup_name.Split(']')[1];

@@ -157,11 +157,12 @@ public class shop_GUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Tab 1 is the real-money tab. If IAP is not ready, every tab is hidden and the message is
-    /// shown. Starter, VIP and badge show only on tab 0.
+    /// Tab 1 is the real-money tab. If IAP is not ready, opening it hides every tab and shows the
+    /// message, which any tab opened later hides. Starter, VIP and badge show only on tab 0.
     /// </summary>
     public void show_tab(int index)
     {
+        message_txt.gameObject.SetActive(false);
         for (int i = 0; i < list_tabs.Count; i++)
         {
             list_tabs[i].tab.SetActive(i == index);

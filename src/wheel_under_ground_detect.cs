@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps a marker on its parent wheel and, on touching ground, lifts the wheel 0.7 units when a
-/// downward ray reports zero distance.
+/// downward ray reports ground at zero distance.
 /// </summary>
 public class wheel_under_ground_detect : MonoBehaviour {
 	bool is_fist_time_trigger = false;
@@ -29,8 +29,8 @@ public class wheel_under_ground_detect : MonoBehaviour {
 				}
 				float distance_original = Mathf.Abs (hit.point.y - transform.position.y);
 
-				// A zero hit distance is read as the wheel having started inside the ground.
-				if (hit.distance == 0) {
+				// A zero hit distance on ground is read as the wheel having started inside the ground.
+				if (hit.collider != null && hit.collider.tag == "Ground" && hit.distance == 0) {
 					helper.LOG_EDITOR ("FIX WHEEL UNDER GROUND: " + name);
 					analytics_v3.log ("FIX_WHEEL_UNDER_GROUND", name, transform.parent.parent.parent.name);
 					transform.parent.position = helper.set_vector3_y (transform.parent.position, transform.parent.position.y + 0.7f);

@@ -5,8 +5,8 @@ using Xunit;
 
 /// <summary>
 /// Jobs 7 and 8 (race; NO2, pause, game over) on Level0, started from the garage, plus GameManager's
-/// rules: spawn placement, stars, the fuel refill clamp and pool reuse. Level0: ground top 0 up to
-/// 510 m, -6 up to 950 m, -36 beyond; flags at 450, 900, 1400 m.
+/// rules: spawn placement, stars, the fuel upgrade, the fuel refill clamp and pool reuse. Level0:
+/// ground top 0 up to 510 m, -6 up to 950 m, -36 beyond; flags at 450, 900, 1400 m.
 /// </summary>
 public class race_tests
 {
@@ -176,9 +176,11 @@ public class race_tests
     }
 
     [Fact]
-    public void fuel_refill_clamps_at_full_and_pools_reuse_free_items()
+    public void fuel_upgrade_stretches_the_drain_refill_clamps_at_full_and_pools_reuse_free_items()
     {
-        race();
+        // the top fuel upgrade (level 10) makes the tank last 23.5% longer, short of the 25% maximum
+        race(("Fuel0", 9));
+        Assert.Equal(0.6f * 1.235f, gm.FuelTime, 4);
         gm.TotalFuel = 95;
         gm.AddFuel(50);
         test_host.run("wait 0.5");

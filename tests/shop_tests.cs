@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -49,10 +50,14 @@ public class shop_tests
         Assert.Equal(0, money_controller.balance_SOFT);
 
         money_controller.balance_HARD = 20;
-        double soft = money_controller.ex_pack_1.soft;
-        test_host.run("tap tab_coins_btn", "tap coin_pack_1/buy_btn");
-        Assert.Equal(18, money_controller.balance_HARD);
-        Assert.Equal(soft, money_controller.balance_SOFT);
+        double soft = money_controller.ex_pack_2.soft;
+        test_host.run("tap tab_coins_btn");
+        // 15 coins fly in two waves: 11 at once, the last 4 wait 0.1 s more
+        EngineHost.PointerClick(test_host.find("coin_pack_2/buy_btn"));
+        EngineHost.Run(0.05f);
+        Assert.Equal(4, helper.GUI.GetComponentsInChildren<effect_earning>().Count(c => !c.GetComponent<UnityEngine.UI.Image>().enabled));
+        Assert.Equal(10, money_controller.balance_HARD);
+        Assert.Equal(soft, money_controller.balance_SOFT, 0);
         test_host.run("tap collect_btn", "wait 3");
         Assert.Equal(helper.format_short_money(soft, 1), test_host.text("header/coin_txt"));
 
@@ -60,7 +65,7 @@ public class shop_tests
         test_host.run("tap tab_gold_btn", "tap gold_pack_5usd/buy_btn", "tap tab_coins_btn",
             "tap vip_btn", "tap vip_buy_btn", "tap vip_close_btn",
             "tap starter_btn", "tap starter_buy_btn", "tap starter_close_btn");
-        Assert.Equal(18, money_controller.balance_HARD);
+        Assert.Equal(10, money_controller.balance_HARD);
         Assert.False(VIP_controller.is_bought);
         Assert.False(starter_controller.is_bought);
         Assert.False(money_controller.is_remove_ads);
@@ -126,7 +131,7 @@ public class shop_tests
         Assert.False(VIP_controller.is_bought);
         Assert.False(money_controller.is_remove_ads);
         Assert.Equal(0, money_controller.balance_HARD);
-        Assert.Equal(soft, money_controller.balance_SOFT);
+        Assert.Equal(soft, money_controller.balance_SOFT, 0);
     }
 
     [Fact]

@@ -172,6 +172,8 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.start_coroutine(this, routine);
 
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+
         public void Invoke(string methodName, float time) => EngineHost.invoke(this, methodName, time);
     }
 }
