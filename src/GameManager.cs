@@ -498,7 +498,7 @@ public class GameManager : MonoBehaviour
 
         stop_car();
         //_____LOG
-        double usd = 0.0150000005F * money_controller.RATE_usd_SOFT_currency_with_coin_gain();
+        double usd = money_controller.WIN_BONUS_USD * money_controller.RATE_usd_SOFT_currency_with_coin_gain();
         game_controller.instance().game_over_success(this.player.transform.position.x, this.stars_by_distance);
 
         //SAVE star
@@ -735,11 +735,11 @@ public class GameManager : MonoBehaviour
                     coins += coin.count_use;
                 }
             }
-            float usd_per_coin = 0.00005f;
+            float usd_per_coin = money_controller.USD_PER_COIN;
 
             #region string
             string sl = string.Format("MAP USD COLLECT: ${0}, {1}/{2} coins, {3}%, ${4} per coins", ((float)usd_per_coin * coins)
-                                , coins, money_controller.AMOUNT_COINS_PER_MAP, ((float)(usd_per_coin * coins / 0.04F * 100)).ToString("F2"), usd_per_coin);
+                                , coins, money_controller.AMOUNT_COINS_PER_MAP, ((float)(usd_per_coin * coins / money_controller.LEVEL_COLLECT_USD * 100)).ToString("F2"), usd_per_coin);
             helper.LOG_EDITOR(sl);
             #endregion
         }

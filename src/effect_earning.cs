@@ -432,19 +432,19 @@ public class effect_earning : MonoBehaviour
 		{
 			total = 25;
 		}
-		else if (amount_usd.Equals(0.005f))
+		else if (amount_usd.Equals(money_controller.FAILED_BONUS_USD))
 		{
 			total = 3;
 		}
-		else if (amount_usd.Equals(0.015f))
+		else if (amount_usd.Equals(money_controller.WIN_BONUS_USD))
 		{
 			total = 10;
 		}
-		else if (amount_usd.Equals(0.0004f))
+		else if (amount_usd.Equals(money_controller.AMOUNT_BONUS_FLY))
 		{
 			total = 2;
 		}
-		else if (amount_usd.Equals(0.002f))
+		else if (amount_usd.Equals(money_controller.AMOUNT_BONUS_FLY_LONG))
 		{
 			total = 3;
 		}
@@ -529,11 +529,11 @@ public class effect_earning : MonoBehaviour
 		{
 			return 4;
 		}
-		if (amount_usd.Equals(0.0004f))
+		if (amount_usd.Equals(money_controller.AMOUNT_BONUS_FLY))
 		{
 			return 1;
 		}
-		if (amount_usd.Equals(0.002f))
+		if (amount_usd.Equals(money_controller.AMOUNT_BONUS_FLY_LONG))
 		{
 			return 2;
 		}

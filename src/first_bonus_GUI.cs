@@ -36,13 +36,13 @@ public class first_bonus_GUI : popup_core
 
 		// The split of 0.9 is worked out once and the same split is both credited and passed to
 		// the popup, so the shown amounts match.
-		var split = money_controller.split_hard_soft(0.9f, 0.9f);
+		var split = money_controller.split_hard_soft(money_controller.BONUS_NEW_USER, 0.9f);
 
 		money_controller.balance_HARD += split.hard;
 		money_controller.balance_SOFT += split.soft;
 
-		receive_GUI_popup.load("Welcome gift from Lanvodex Game.", split.hard, 1, split.soft, 0, 3600 * 6, 0.9f, split);
-		money_controller.save_exp(0.9f);
+		receive_GUI_popup.load("Welcome gift from Lanvodex Game.", split.hard, 1, split.soft, 0, 3600 * 6, money_controller.BONUS_NEW_USER, split);
+		money_controller.save_exp(money_controller.BONUS_NEW_USER);
 
 		if (home_GUI.Instance != null)
 		{

@@ -125,7 +125,7 @@ public class home_GUI : MonoBehaviour
         float VIP_percent = is_hard_currency ? VIP_controller.DAILY_BONUS_HARD_GAIN_PERCENT : VIP_controller.DAILY_BONUS_SOFT_GAIN_PERCENT;
         string VIP_str = VIP_controller.is_bought ? " (VIP x" + VIP_percent + ")" : string.Empty;
         string title_str = string_localized.today_s_gift() + ": " + day_str + VIP_str;
-        receive_GUI_popup.load(title_str, hard, hard_bonus_index, soft, soft_bonus_index, usd_bonus * 24000, usd_bonus, null, false);
+        receive_GUI_popup.load(title_str, hard, hard_bonus_index, soft, soft_bonus_index, usd_bonus * money_controller.RATE_USD_EXPERIENCE, usd_bonus, null, false);
         money_controller.save_exp(usd_bonus);
 
         refresh();
@@ -261,7 +261,7 @@ public class home_GUI : MonoBehaviour
     /// </summary>
     private double NO2_get_price_SOFT()
     {
-        return 0.01f * money_controller.RATE_USD_SOFT_CURRENCY * game_controller.NO2_RATE_INCREASE_PRICE;
+        return money_controller.NO2_PRICE * money_controller.RATE_USD_SOFT_CURRENCY * game_controller.NO2_RATE_INCREASE_PRICE;
     }
 
     public void show_NO2(bool status)

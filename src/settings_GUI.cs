@@ -167,7 +167,7 @@ public class settings_GUI : popup_core
             {
                 sm.is_reward = true;
                 money_controller.balance_SOFT += sm.bonus_SOFT;
-                receive_GUI_popup.load(sm.name.ToUpper(), 0, -1, sm.bonus_SOFT, 0, sm.bonus_usd * 24000, sm.bonus_usd, null, true);
+                receive_GUI_popup.load(sm.name.ToUpper(), 0, -1, sm.bonus_SOFT, 0, sm.bonus_usd * money_controller.RATE_USD_EXPERIENCE, sm.bonus_usd, null, true);
                 money_controller.save_exp(sm.bonus_usd);
             }
             analytics_v3.log("more_game", "end", string.Empty);
@@ -210,7 +210,7 @@ public class settings_GUI : popup_core
             {
                 sm.is_reward = true;
                 money_controller.balance_SOFT += sm.bonus_SOFT;
-                receive_GUI_popup.load(sm.name.ToUpper(), 0, -1, sm.bonus_SOFT, 0, sm.bonus_usd * 24000, sm.bonus_usd, null, true);
+                receive_GUI_popup.load(sm.name.ToUpper(), 0, -1, sm.bonus_SOFT, 0, sm.bonus_usd * money_controller.RATE_USD_EXPERIENCE, sm.bonus_usd, null, true);
                 money_controller.save_exp(sm.bonus_usd);
             }
             analytics_v3.log("fb", "end", string.Empty);
@@ -233,7 +233,7 @@ public class settings_GUI : popup_core
             {
                 sm.is_reward = true;
                 money_controller.balance_SOFT += sm.bonus_SOFT;
-                receive_GUI_popup.load(sm.name.ToUpper(), 0, -1, sm.bonus_SOFT, 0, sm.bonus_usd * 24000, sm.bonus_usd, null, true);
+                receive_GUI_popup.load(sm.name.ToUpper(), 0, -1, sm.bonus_SOFT, 0, sm.bonus_usd * money_controller.RATE_USD_EXPERIENCE, sm.bonus_usd, null, true);
                 money_controller.save_exp(sm.bonus_usd);
             }
             analytics_v3.log("youtube", "end", string.Empty);

@@ -216,14 +216,14 @@ public class shop_GUI : MonoBehaviour
         usd_split us = money_controller.split_hard_soft(0.1f, 1f);
         tab_2_item_1.amount_txt.text = helper.format_short_money(us.hard, 1);
         tab_2_item_1.second_amount_txt.text = helper.format_short_money(us.soft, 1);
-        tab_2_item_1.exp_amount_txt.text = "+" + helper.format_short_money(0.1f * 24000, 1);
+        tab_2_item_1.exp_amount_txt.text = "+" + helper.format_short_money(0.1f * money_controller.RATE_USD_EXPERIENCE, 1);
 
         #region purchase_with_usd:  tab 2 
 
         #region purchase_with_usd: product_2_usd
 
         set_shop_item(tab_2_item_2,
-         money_controller.product_2_usd.amount_HARD, money_controller.product_2_usd.amount_usd * 24000,
+         money_controller.product_2_usd.amount_HARD, money_controller.product_2_usd.amount_usd * money_controller.RATE_USD_EXPERIENCE,
          money_controller.product_2_usd.localizedPriceString,
          () =>
          {
@@ -234,7 +234,7 @@ public class shop_GUI : MonoBehaviour
         #region purchase_with_usd: product_5_usd
 
         set_shop_item(tab_2_item_3,
-             money_controller.product_5_usd.amount_HARD, money_controller.product_5_usd.amount_usd * 24000,
+             money_controller.product_5_usd.amount_HARD, money_controller.product_5_usd.amount_usd * money_controller.RATE_USD_EXPERIENCE,
              money_controller.product_5_usd.localizedPriceString,
              () =>
              {
@@ -245,7 +245,7 @@ public class shop_GUI : MonoBehaviour
         #region purchase_with_usd: product_10_usd
 
         set_shop_item(tab_2_item_4,
-             money_controller.product_10_usd.amount_HARD, money_controller.product_10_usd.amount_usd * 24000,
+             money_controller.product_10_usd.amount_HARD, money_controller.product_10_usd.amount_usd * money_controller.RATE_USD_EXPERIENCE,
              money_controller.product_10_usd.localizedPriceString,
              () =>
              {
@@ -256,7 +256,7 @@ public class shop_GUI : MonoBehaviour
         #region purchase_with_usd: product_20_usd
 
         set_shop_item(tab_2_item_5,
-             money_controller.product_20_usd.amount_HARD, money_controller.product_20_usd.amount_usd * 24000,
+             money_controller.product_20_usd.amount_HARD, money_controller.product_20_usd.amount_usd * money_controller.RATE_USD_EXPERIENCE,
              money_controller.product_20_usd.localizedPriceString,
              () =>
              {
@@ -267,7 +267,7 @@ public class shop_GUI : MonoBehaviour
         #region purchase_with_usd: product_50_usd
 
         set_shop_item(tab_2_item_6,
-             money_controller.product_50_usd.amount_HARD, money_controller.product_50_usd.amount_usd * 24000,
+             money_controller.product_50_usd.amount_HARD, money_controller.product_50_usd.amount_usd * money_controller.RATE_USD_EXPERIENCE,
              money_controller.product_50_usd.localizedPriceString,
              () =>
              {
@@ -279,7 +279,7 @@ public class shop_GUI : MonoBehaviour
 
         #region purchase_with_credit
         tab_1_item_1.amount_txt.text = helper.format_short_money(money_controller.mark_soft * money_controller.RATE_usd_SOFT_currency_with_coin_gain(), 1);
-        tab_1_item_1.exp_amount_txt.text = "+" + helper.format_short_money(money_controller.mark_soft * 24000, 1);
+        tab_1_item_1.exp_amount_txt.text = "+" + helper.format_short_money(money_controller.mark_soft * money_controller.RATE_USD_EXPERIENCE, 1);
 
         set_shop_item(tab_1_item_2,
        money_controller.ex_pack_1.soft, 0,
