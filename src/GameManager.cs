@@ -347,7 +347,7 @@ public class GameManager : MonoBehaviour
         GameObject go = parent_car.gameObject;
         GameObject wheels = helper.get_child(go, "Wheels");
         wheels.SetActive(false);
-        GameObject new_wheels = Instantiate<GameObject>(go);
+        Instantiate<GameObject>(go);
         wheels.SetActive(true);
 
         //body car
@@ -497,8 +497,6 @@ public class GameManager : MonoBehaviour
         game_play_controller.save_best_distance();
 
         stop_car();
-        //_____LOG
-        double usd = money_controller.WIN_BONUS_USD * money_controller.RATE_usd_SOFT_currency_with_coin_gain();
         game_controller.instance().game_over_success(this.player.transform.position.x, this.stars_by_distance);
 
         //SAVE star
@@ -738,8 +736,8 @@ public class GameManager : MonoBehaviour
             float usd_per_coin = money_controller.USD_PER_COIN;
 
             #region string
-            string sl = string.Format("MAP USD COLLECT: ${0}, {1}/{2} coins, {3}%, ${4} per coins", ((float)usd_per_coin * coins)
-                                , coins, money_controller.AMOUNT_COINS_PER_MAP, ((float)(usd_per_coin * coins / money_controller.LEVEL_COLLECT_USD * 100)).ToString("F2"), usd_per_coin);
+            string sl = string.Format("MAP USD COLLECT: ${0}, {1}/{2} coins, {3}%, ${4} per coins", (usd_per_coin * coins)
+                                , coins, money_controller.AMOUNT_COINS_PER_MAP, (usd_per_coin * coins / money_controller.LEVEL_COLLECT_USD * 100).ToString("F2"), usd_per_coin);
             helper.LOG_EDITOR(sl);
             #endregion
         }

@@ -562,8 +562,7 @@ public class UpgradeCar : MonoBehaviour
                 list_items[i].index_temp = i;
                 if (!list_items[i].is_lock)
                 {
-                    bool _result_temp = temp_.is_upgrade_engine_available || temp_.is_upgrade_speed_available || temp_.is_upgrade_suspension_available || temp_.is_upgrade_fuel_available;
-                    if (_result_temp) _result = true;
+                    if (temp_.is_upgrade_engine_available || temp_.is_upgrade_speed_available || temp_.is_upgrade_suspension_available || temp_.is_upgrade_fuel_available) _result = true;
                 }
             }
             vehicle_selector.selected_vehicle = current_selected_vehicle;
@@ -610,7 +609,7 @@ public class UpgradeCar : MonoBehaviour
     /// </summary>
     bool check_unbalance(int upgrade_check_level, List<int> list_upgrade_compare)
     {
-        int temp = (int)(game_data.level / 2) - 1;
+        int temp = game_data.level / 2 - 1;
         if (upgrade_check_level < temp) return false;
         foreach(int temp_ in list_upgrade_compare)
         {

@@ -107,7 +107,7 @@ public class effect_earning : MonoBehaviour
 		{
 			// rigidBody is only assigned when a new body is added here; if the object already has
 			// one, the field keeps its old value.
-			rigidBody = gameObject.AddComponent(typeof (Rigidbody2D)) as Rigidbody2D;
+			rigidBody = gameObject.AddComponent<Rigidbody2D>();
 		}
 		if (rigidBody != null)
 		{
@@ -192,7 +192,7 @@ public class effect_earning : MonoBehaviour
 		float distance = Vector2.Distance(transform.position, finish_point.transform.position);
 
 		// 2): percent distance (current_distance)
-		float distance_max = (int) (Screen.height / 2); // normal
+		float distance_max = Screen.height / 2; // normal
 
 		// Time scales with distance against half the screen height; a distance of half the screen
 		// gives 0.5s, a quarter gives 0.25s.

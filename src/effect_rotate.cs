@@ -29,8 +29,7 @@ public class effect_rotate : MonoBehaviour
 		// Number of beats in the duration; 0.5s at 0.02s gives 25 beats, so 45 degrees turns about
 		// 1.8 degrees per beat.
 		amount_change = time_duration / time_beat;
-		float number = (angle_end - angle_begin);
-		amount_rotate_per_beat = number / amount_change;
+		amount_rotate_per_beat = (angle_end - angle_begin) / amount_change;
 
 		gameObject.transform.eulerAngles = new Vector3(0, 0, angle_begin);
 		angle_current = angle_begin;

@@ -34,9 +34,7 @@ public class effect_zoom_v1 : MonoBehaviour
 
 		// Beat count; 0.5s gives 25 beats.
 		amount_change = time_duration / time_beat;
-		float number = (scale_end - scale_begin);
-
-		float first_up = number;
+		float first_up = scale_end - scale_begin;
 		float next_up = (scale_end - 1); // fix to 1;
 
 		// The step covers the climb to scale_end plus the fall back to 1; 1 to 1.2 over 25 beats

@@ -252,7 +252,6 @@ public class vehicle_selector : MonoBehaviour, IEndDragHandler, IBeginDragHandle
 			GameObject item_i_plus_2 = my_container.transform.GetChild (index_i + 2).gameObject;
 			float right_x = Screen.width + width_item / 2 - item_i_plus_2.transform.position.x;
 			percent_i_plus_2 = right_x / width_item;
-			bool is_visible_1_item_i_plus_2 = percent_i_plus_2 > 0;
 		}
 
 		list_visible.Add (new visible_item (my_container.transform.GetChild (index_i).gameObject, index_i, percent_i));

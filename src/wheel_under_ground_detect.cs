@@ -27,7 +27,6 @@ public class wheel_under_ground_detect : MonoBehaviour {
 				if (hit.distance > 0) {
 					last_parent_position = transform.parent.position;
 				}
-				float distance_original = Mathf.Abs (hit.point.y - transform.position.y);
 
 				// A zero hit distance on ground is read as the wheel having started inside the ground.
 				if (hit.collider != null && hit.collider.tag == "Ground" && hit.distance == 0) {
