@@ -40,33 +40,33 @@ public class UpgradeCar : MonoBehaviour
         {
             get
             {
-                float temp1 = 0;
+                float rate = 0;
                 switch (type_upgrade)
                 {
                     case TYPE_UPGRADE.ENGINE:
-                        temp1 = 0.1f;
+                        rate = 0.1f;
                         break;
 
                     case TYPE_UPGRADE.WHEEL:
-                        temp1 = 0.04f;
+                        rate = 0.04f;
                         break;
 
                     case TYPE_UPGRADE.SUSPENSION:
-                        temp1 = 0.07f;
+                        rate = 0.07f;
                         break;
 
                     case TYPE_UPGRADE.FUEL:
-                        temp1 = 0.06f;
+                        rate = 0.06f;
                         break;
                 }
                 double[] _price_item = new double[10];
                 // Prices scale with the gain_percent of the level that the selected vehicle
                 // requires.
-                int temp2 = garage_selector_GUI.get_vehicle_level_required(vehicle_selector.selected_vehicle);
-                double multiply_by_level = money_controller.list_levels_data[temp2].gain_percent;
+                int level_required = garage_selector_GUI.get_vehicle_level_required(vehicle_selector.selected_vehicle);
+                double multiply_by_level = money_controller.list_levels_data[level_required].gain_percent;
                 for(int i = 0;i< _price_item.Length;i++)
                 {
-                    _price_item[i] = temp1 * (i + 1) * money_controller.RATE_USD_SOFT_CURRENCY * multiply_by_level;
+                    _price_item[i] = rate * (i + 1) * money_controller.RATE_USD_SOFT_CURRENCY * multiply_by_level;
                 }
                 return _price_item;
             }
@@ -383,7 +383,7 @@ public class UpgradeCar : MonoBehaviour
 
     #endregion
 
-    #region SpeedzUpgrade
+    #region SpeedUpgrade
     int current_Speed_level
     {
         get
@@ -504,31 +504,31 @@ public class UpgradeCar : MonoBehaviour
     /// </summary>
     void set_effect_upgrade()
     {
-        float A = 0.7f, B = 0.6f;
-        float temp = (current_engine_level + 1) / (float)game_data.level;
-        float color_temp = 255 * temp;
-        _item[0]._border.color = helper.color_from_hex("#FFFFFF" + Mathf.RoundToInt(color_temp).ToString("X"));
-        _item[0]._border.GetComponent<rotation>().enabled = temp >= B ? true : false;
-        float current_length = A + (1 - A) * temp;
-        _item[0].icon.transform.localScale = new Vector3(current_length, current_length, current_length);
-        temp = (current_Speed_level + 1) / (float)game_data.level;
-        color_temp = 255 * temp;
-        _item[1]._border.color = helper.color_from_hex("#FFFFFF" + Mathf.RoundToInt(color_temp).ToString("X"));
-        _item[1]._border.GetComponent<rotation>().enabled = temp >= B ? true : false;
-        current_length = A + (1 - A) * temp;
-        _item[1].icon.transform.localScale = new Vector3(current_length, current_length, current_length);
-        temp = (current_Suspension_level + 1) / (float)game_data.level;
-        color_temp = 255 * temp;
-        _item[2]._border.color = helper.color_from_hex("#FFFFFF" + Mathf.RoundToInt(color_temp).ToString("X"));
-        _item[2]._border.GetComponent<rotation>().enabled = temp >= B ? true : false;
-        current_length = A + (1 - A) * temp;
-        _item[2].icon.transform.localScale = new Vector3(current_length, current_length, current_length);
-        temp = (current_Fuel_level + 1) / (float)game_data.level;
-        color_temp = 255 * temp;
-        _item[3]._border.color = helper.color_from_hex("#FFFFFF" + Mathf.RoundToInt(color_temp).ToString("X"));
-        _item[3]._border.GetComponent<rotation>().enabled = temp >= B ? true : false;
-        current_length = A + (1 - A) * temp;
-        _item[3].icon.transform.localScale = new Vector3(current_length, current_length, current_length);
+        float scale_min = 0.7f, progress_rotate = 0.6f;
+        float progress = (current_engine_level + 1) / (float)game_data.level;
+        float alpha = 255 * progress;
+        _item[0]._border.color = helper.color_from_hex("#FFFFFF" + Mathf.RoundToInt(alpha).ToString("X"));
+        _item[0]._border.GetComponent<rotation>().enabled = progress >= progress_rotate ? true : false;
+        float scale = scale_min + (1 - scale_min) * progress;
+        _item[0].icon.transform.localScale = new Vector3(scale, scale, scale);
+        progress = (current_Speed_level + 1) / (float)game_data.level;
+        alpha = 255 * progress;
+        _item[1]._border.color = helper.color_from_hex("#FFFFFF" + Mathf.RoundToInt(alpha).ToString("X"));
+        _item[1]._border.GetComponent<rotation>().enabled = progress >= progress_rotate ? true : false;
+        scale = scale_min + (1 - scale_min) * progress;
+        _item[1].icon.transform.localScale = new Vector3(scale, scale, scale);
+        progress = (current_Suspension_level + 1) / (float)game_data.level;
+        alpha = 255 * progress;
+        _item[2]._border.color = helper.color_from_hex("#FFFFFF" + Mathf.RoundToInt(alpha).ToString("X"));
+        _item[2]._border.GetComponent<rotation>().enabled = progress >= progress_rotate ? true : false;
+        scale = scale_min + (1 - scale_min) * progress;
+        _item[2].icon.transform.localScale = new Vector3(scale, scale, scale);
+        progress = (current_Fuel_level + 1) / (float)game_data.level;
+        alpha = 255 * progress;
+        _item[3]._border.color = helper.color_from_hex("#FFFFFF" + Mathf.RoundToInt(alpha).ToString("X"));
+        _item[3]._border.GetComponent<rotation>().enabled = progress >= progress_rotate ? true : false;
+        scale = scale_min + (1 - scale_min) * progress;
+        _item[3].icon.transform.localScale = new Vector3(scale, scale, scale);
     }
 
     /// <summary>
@@ -552,7 +552,7 @@ public class UpgradeCar : MonoBehaviour
         get
         {
             int current_selected_vehicle = vehicle_selector.selected_vehicle;
-            UpgradeCar temp_ = HomeManager.Instance.upgradeCarPanel.GetComponent<UpgradeCar>();
+            UpgradeCar upgrade_car = HomeManager.Instance.upgradeCarPanel.GetComponent<UpgradeCar>();
             garage_selector_GUI.Item[] list_items = HomeManager.Instance.vehiclePanel.GetComponent<garage_selector_GUI>()._item;
             bool _result = false;
             for (int i = 0; i < list_items.Length; i++)
@@ -562,7 +562,7 @@ public class UpgradeCar : MonoBehaviour
                 list_items[i].index_temp = i;
                 if (!list_items[i].is_lock)
                 {
-                    if (temp_.is_upgrade_engine_available || temp_.is_upgrade_speed_available || temp_.is_upgrade_suspension_available || temp_.is_upgrade_fuel_available) _result = true;
+                    if (upgrade_car.is_upgrade_engine_available || upgrade_car.is_upgrade_speed_available || upgrade_car.is_upgrade_suspension_available || upgrade_car.is_upgrade_fuel_available) _result = true;
                 }
             }
             vehicle_selector.selected_vehicle = current_selected_vehicle;
@@ -609,11 +609,11 @@ public class UpgradeCar : MonoBehaviour
     /// </summary>
     bool check_unbalance(int upgrade_check_level, List<int> list_upgrade_compare)
     {
-        int temp = game_data.level / 2 - 1;
-        if (upgrade_check_level < temp) return false;
-        foreach(int temp_ in list_upgrade_compare)
+        int threshold = game_data.level / 2 - 1;
+        if (upgrade_check_level < threshold) return false;
+        foreach(int level_compare in list_upgrade_compare)
         {
-            if (temp_ < temp) return true;
+            if (level_compare < threshold) return true;
         }
         return false;
     }
@@ -659,8 +659,8 @@ public class UpgradeCar : MonoBehaviour
         {
             if (upgrade_btn.GetComponent<badge_sign>() == null)
             {
-                var tempDelete = upgrade_btn.AddComponent<badge_sign>();
-                tempDelete.type = badge_sign.TYPE.GARAGE_UPGRADE;
+                var badge = upgrade_btn.AddComponent<badge_sign>();
+                badge.type = badge_sign.TYPE.GARAGE_UPGRADE;
             }
         }
         else
@@ -673,9 +673,9 @@ public class UpgradeCar : MonoBehaviour
     /// </summary>
     void clear_all_button_badge_except(GameObject work_btn = null)
     {
-        foreach(GameObject temp in upgrade_btn)
+        foreach(GameObject btn in upgrade_btn)
         {
-            if (!temp.Equals(work_btn)) setup_badge_sign(temp, false);
+            if (!btn.Equals(work_btn)) setup_badge_sign(btn, false);
         }
     }
 }

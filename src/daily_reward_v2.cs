@@ -146,8 +146,8 @@ public class daily_reward_v2 : popup_core {
 				gdd1.load ();
 				// Once the day has moved past or been claimed, show the saved amount instead of
 				// today's amount.
-				double get_data = (daily_reward_v2.is_rewarded () || is_day_2 () || is_day_3 () || is_day_4_plus()) ? gdd1.data : soft;
-				giftor.set_data (is_rewarded, is_available, is_currenct_available, day_str, helper.format_short_money (get_data, 1), 
+				double amount_shown = (daily_reward_v2.is_rewarded () || is_day_2 () || is_day_3 () || is_day_4_plus()) ? gdd1.data : soft;
+				giftor.set_data (is_rewarded, is_available, is_currenct_available, day_str, helper.format_short_money (amount_shown, 1), 
 					() => {
 						gdd1 = new gift_day_data(1, soft, true);
 						gdd1.save();
@@ -163,8 +163,8 @@ public class daily_reward_v2 : popup_core {
 				}
 				gift_day_data gdd2 = new gift_day_data(2);
 				gdd2.load ();
-				double get_data = (daily_reward_v2.is_rewarded () || is_day_3 () || is_day_4_plus()) ? gdd2.data : soft;
-				giftor.set_data (is_rewarded, is_available, is_currenct_available, day_str, helper.format_short_money (get_data, 1), 
+				double amount_shown = (daily_reward_v2.is_rewarded () || is_day_3 () || is_day_4_plus()) ? gdd2.data : soft;
+				giftor.set_data (is_rewarded, is_available, is_currenct_available, day_str, helper.format_short_money (amount_shown, 1), 
 					() => {
 						gdd2 = new gift_day_data(2, soft, false);
 						gdd2.save();
@@ -180,8 +180,8 @@ public class daily_reward_v2 : popup_core {
 				}
 				gift_day_data gdd3 = new gift_day_data(3);
 				gdd3.load ();
-				double get_data = (daily_reward_v2.is_rewarded () || is_day_4_plus()) ? gdd3.data : hard;
-				giftor.set_data (is_rewarded, is_available, is_currenct_available, day_str, helper.format_short_money (get_data, 1), 
+				double amount_shown = (daily_reward_v2.is_rewarded () || is_day_4_plus()) ? gdd3.data : hard;
+				giftor.set_data (is_rewarded, is_available, is_currenct_available, day_str, helper.format_short_money (amount_shown, 1), 
 					() => {
 						gdd3 = new gift_day_data(3, hard, true);
 						gdd3.save();
@@ -203,8 +203,8 @@ public class daily_reward_v2 : popup_core {
 				}
 				// Until claimed today, slot 4 shows the new amount; after claiming it shows the
 				// saved one.
-				double get_data = (daily_reward_v2.is_rewarded ()) ? gdd4.data : amount_unit;
-				giftor.set_data (is_rewarded, is_available, is_currenct_available, day_str, helper.format_short_money (get_data, 1), 
+				double amount_shown = (daily_reward_v2.is_rewarded ()) ? gdd4.data : amount_unit;
+				giftor.set_data (is_rewarded, is_available, is_currenct_available, day_str, helper.format_short_money (amount_shown, 1), 
 					() => {
 						gdd4 = new gift_day_data(4, amount_unit, is_reward_hard);
 						gdd4.save();

@@ -29,11 +29,11 @@ public class effect_coins_text : MonoBehaviour
 		if (anchor_sprite != null)
 		{
 			// With an anchor set, x follows the anchor's screen position while y keeps rising.
-			Vector2 myVec3 = RectTransformUtility.WorldToScreenPoint(Camera.main, anchor_sprite.transform.position);
+			Vector2 screen_point = RectTransformUtility.WorldToScreenPoint(Camera.main, anchor_sprite.transform.position);
 
 			transform.position = helper.set_vector3_x(
 				transform.position,
-				myVec3.x
+				screen_point.x
 			);
 		}
 	}

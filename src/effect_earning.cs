@@ -273,8 +273,8 @@ public class effect_earning : MonoBehaviour
 		);
 
 		// chạm = có nghĩa là x < bán kính của finish point; // get width of image
-		float radio = finish_point.GetComponent<RectTransform>().rect.height / 2f; // 2f = diameter for 1 radio
-		bool is_touch = (distance < radio);
+		float radius = finish_point.GetComponent<RectTransform>().rect.height / 2f; // 2f = diameter for 1 radius
+		bool is_touch = (distance < radius);
 
 		if (is_touch)
 		{
@@ -291,8 +291,8 @@ public class effect_earning : MonoBehaviour
 	{
 		// Converts the world sprite position to screen space so the coin starts in GUI
 		// coordinates.
-		Vector3 v3 = RectTransformUtility.WorldToScreenPoint(Camera.main, start_point_sprite.transform.position); // chuyển wolrd to screen position
-		return spawn(type, v3, finish_point, amount_value, amount_usd, start_point_sprite);
+		Vector3 screen_point = RectTransformUtility.WorldToScreenPoint(Camera.main, start_point_sprite.transform.position); // chuyển wolrd to screen position
+		return spawn(type, screen_point, finish_point, amount_value, amount_usd, start_point_sprite);
 	}
 
 	/// <returns>return time effect or zero</returns>

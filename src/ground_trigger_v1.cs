@@ -4,7 +4,7 @@ public class ground_trigger_v1 : MonoBehaviour {
     Bounds bounds_collider2D;
     public GameObject parent;
     float time;
-	bool is_unfrenzy;
+	bool is_unfrozen;
 	GameManager manager;
 	float time_wait_wheeljoin2D_work = 0.3f;
 
@@ -18,7 +18,7 @@ public class ground_trigger_v1 : MonoBehaviour {
 	public const float MIN_TIME_SHOW_EFFECT = 1f;
 	public const float MIN_TIME_SHOW_EFFECT_SPECIAL = 2f;
 	int count_effect_special;
-	int LIMIT_EFFECT_SPEICAL = 7;
+	int LIMIT_EFFECT_SPECIAL = 7;
 	 
 	#endregion
 	public static string test_str = string.Empty;
@@ -37,8 +37,8 @@ public class ground_trigger_v1 : MonoBehaviour {
 	    // stays kinematic, then it turns dynamic once.
 	    if (Time.time - time < time_wait_wheeljoin2D_work) { 
 	        update_box_collider2D();
-		} else if (!is_unfrenzy) {
-			is_unfrenzy = true;
+		} else if (!is_unfrozen) {
+			is_unfrozen = true;
 			gameObject.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
 		}
 
@@ -98,7 +98,7 @@ public class ground_trigger_v1 : MonoBehaviour {
 
 	bool is_limit_effect {
 		get {
-			return count_effect_special >= LIMIT_EFFECT_SPEICAL;
+			return count_effect_special >= LIMIT_EFFECT_SPECIAL;
 		}
 	}
 

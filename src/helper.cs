@@ -96,13 +96,13 @@ public static class helper
     /// </summary>
     public static int random_not_duplicate(int min, int max)
     {
-        int temp = random(min, max);
-        while (max > min && temp == last_not_duplicate)
+        int pick = random(min, max);
+        while (max > min && pick == last_not_duplicate)
         {
-            temp = random(min, max);
+            pick = random(min, max);
         }
-        last_not_duplicate = temp;
-        return temp;
+        last_not_duplicate = pick;
+        return pick;
     }
 
     /// <summary>

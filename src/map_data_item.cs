@@ -58,16 +58,16 @@ public class map_data_item {
             md.ChooseItem(level_index);
         });
 
-        bool is_destroy_badge_sign_available = view.dark_img.gameObject.GetComponent<badge_sign>() != null;
+        bool has_badge_sign = view.dark_img.gameObject.GetComponent<badge_sign>() != null;
         // Only the first reachable locked level gets the badge; others lose it.
         if (is_available_for_play && level_index == map_data.first_available_for_unlock) {
-            if (!is_destroy_badge_sign_available) {
+            if (!has_badge_sign) {
                 badge_sign bs = view.dark_img.gameObject.AddComponent<badge_sign>();
                 bs.type = badge_sign.TYPE.MAP_ITEM;
             }
         }
         else {
-            if (is_destroy_badge_sign_available) {
+            if (has_badge_sign) {
                 md.destroy_badge_sign(view.dark_img.gameObject.GetComponent<badge_sign>());
             }
         }

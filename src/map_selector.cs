@@ -37,7 +37,7 @@ public class map_selector : MonoBehaviour, IEndDragHandler, IBeginDragHandler
 
         // Only the kind and direction of the drag are logged here; no item change is made on drag
         // end.
-        if (is_short_darg)
+        if (is_short_drag)
         {
             analytics_v3.log("map", "short_drag", is_drag_left_to_right ? "L_R" : "R_L");
         }
@@ -68,7 +68,7 @@ public class map_selector : MonoBehaviour, IEndDragHandler, IBeginDragHandler
         }
     }
 
-    private bool is_short_darg
+    private bool is_short_drag
     {
         get
         {
@@ -98,8 +98,8 @@ public class map_selector : MonoBehaviour, IEndDragHandler, IBeginDragHandler
 
         // Items sit 600 units apart and centered on the root, so the first item's x is half the
         // total span; with 5 children it is 4*600/2 = 1200.
-        float temp_index1 = root.transform.childCount - 1;
-        float first_item_pos_x = (temp_index1 * 600) / 2;
+        float last_index = root.transform.childCount - 1;
+        float first_item_pos_x = (last_index * 600) / 2;
         // Shifts the root so item `index` lands at -300 locally; index 0 of 5 gives 1200 - 0 - 300
         // = 900, index 2 gives -300.
         float new_x = (first_item_pos_x - index * 600) - 300;

@@ -191,16 +191,16 @@ public class money_controller
 
         // With 2 USD at 0.5, 1 USD goes to the hard split and the other 1 USD straight to soft,
         // plus the hard split's leftover.
-        float temp1 = amount_usd * percent_hard;
-        float remain_percent = amount_usd - temp1;
+        float usd_hard_share = amount_usd * percent_hard;
+        float usd_remain = amount_usd - usd_hard_share;
 
-        usd_split temp2 = split_hard_soft(temp1, 1);
-        float split_usd_for_hard = temp2.usd_for_hard;
-        float split_usd_for_soft = temp2.usd_for_soft;
+        usd_split hard_split = split_hard_soft(usd_hard_share, 1);
+        float split_usd_for_hard = hard_split.usd_for_hard;
+        float split_usd_for_soft = hard_split.usd_for_soft;
 
-        float final_usd_for_soft = remain_percent + split_usd_for_soft;
+        float final_usd_for_soft = usd_remain + split_usd_for_soft;
 
-        return new usd_split(amount_usd, split_usd_for_hard, final_usd_for_soft, temp2.hard, final_usd_for_soft * money_controller.RATE_usd_SOFT_currency_with_coin_gain());
+        return new usd_split(amount_usd, split_usd_for_hard, final_usd_for_soft, hard_split.hard, final_usd_for_soft * money_controller.RATE_usd_SOFT_currency_with_coin_gain());
     }
 
     public static void purchase_success(product_v1 product_data)

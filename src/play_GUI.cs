@@ -151,15 +151,15 @@ public class play_GUI : MonoBehaviour
     private int last_random;
     private int random_not_duplicate_for_wing(int min, int max)
     {
-        int temp = helper.random(min, max);
+        int pick = helper.random(min, max);
         // Never returns the previous value; the range needs at least two possible values or this
         // loops forever.
-        while (temp == last_random)
+        while (pick == last_random)
         {
-            temp = helper.random(min, max);
+            pick = helper.random(min, max);
         }
-        last_random = temp;
-        return temp;
+        last_random = pick;
+        return pick;
     }
 
     public void show_wing_effect(bool is_level_2)

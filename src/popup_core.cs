@@ -33,8 +33,8 @@ public class popup_core : MonoBehaviour
         {
             panel.SetActive(true);
 
-            effect_popup_show efect = panel.AddComponent<effect_popup_show>();
-            efect.is_sound_popup = is_sound;
+            effect_popup_show effect = panel.AddComponent<effect_popup_show>();
+            effect.is_sound_popup = is_sound;
         }
         
         if (is_ads)

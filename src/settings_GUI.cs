@@ -46,8 +46,8 @@ public class settings_GUI : popup_core
     public static void load()
     {
         GameObject groupPopUp = resources_controller_v1.load_prefab_CLONE("popup/settings_GUI", share_GUI.Instance.transform);
-        settings_GUI settingGameMaster = groupPopUp.GetComponent<settings_GUI>();
-        settingGameMaster.show_full();
+        settings_GUI settings = groupPopUp.GetComponent<settings_GUI>();
+        settings.show_full();
     }
 
     public void ToggleMusic()
@@ -244,9 +244,9 @@ public class settings_GUI : popup_core
 
     private void show_ask_popup(social_mark_v2 sm, string title_str, string question_str, string reward_str, cong_event accept_work_event)
     {
-        GameObject mm = resources_controller_v1.load_prefab_CLONE("popup/social_ask_popup", helper.GUI.transform);
-        ask_popup_v0_1 mmg = mm.GetComponent<ask_popup_v0_1>();
-        mmg.show_social_ask(sm, title_str, question_str, reward_str, accept_work_event);
+        GameObject popup = resources_controller_v1.load_prefab_CLONE("popup/social_ask_popup", helper.GUI.transform);
+        ask_popup_v0_1 ask_popup = popup.GetComponent<ask_popup_v0_1>();
+        ask_popup.show_social_ask(sm, title_str, question_str, reward_str, accept_work_event);
     }
 
     public void help()

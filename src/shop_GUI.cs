@@ -175,8 +175,8 @@ public class shop_GUI : MonoBehaviour
             if (i != index)
             {
                 // Adds another zoom component on every call, one per inactive tab button.
-                show_zoom_after_seconds a = list_tabs[i].tab_btn.gameObject.AddComponent<show_zoom_after_seconds>();
-                a.seconds_wait = 0.5f;
+                show_zoom_after_seconds zoom = list_tabs[i].tab_btn.gameObject.AddComponent<show_zoom_after_seconds>();
+                zoom.seconds_wait = 0.5f;
             }
             if (!IAP_v1.is_ready && index == 1) show_unavailable_message();
         }

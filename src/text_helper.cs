@@ -31,26 +31,26 @@ public class text_helper : MonoBehaviour
         }
 
         // Components are added in Awake, so each Awake adds a new Outline and Shadow.
-        Outline temp = gameObject.AddComponent<Outline>();
-        temp.effectColor = color_outline;
-        temp.effectDistance = new Vector2(1, 1);
+        Outline outline = gameObject.AddComponent<Outline>();
+        outline.effectColor = color_outline;
+        outline.effectDistance = new Vector2(1, 1);
 
         if (is_half_effect)
         {
             // Half effect scales the outline to 0.6 by 0.6.
-            temp.effectDistance *= 0.6f;
+            outline.effectDistance *= 0.6f;
         }
 
         // Shadow always uses the outline's color.
         color_shadow = color_outline;
-        Shadow temp2 = gameObject.AddComponent<Shadow>();
-        temp2.effectColor = color_shadow;
+        Shadow shadow = gameObject.AddComponent<Shadow>();
+        shadow.effectColor = color_shadow;
         // A deep downward shadow; halved effect gives (0.6, -2.4).
-        temp2.effectDistance = new Vector2(1, -4);
+        shadow.effectDistance = new Vector2(1, -4);
 
         if (is_half_effect)
         {
-            temp2.effectDistance *= 0.6f;
+            shadow.effectDistance *= 0.6f;
         }
     }
 

@@ -40,8 +40,8 @@ public class tutorial_GUI : popup_core {
 
 	public static void load()
 	{
-		GameObject tutorial_GUI = resources_controller_v1.load_prefab_CLONE ("racing/tutorial", helper.GUI.transform, false);
-		tutorial_GUI.GetComponent<tutorial_GUI> ().show (true);
+		GameObject tutorial = resources_controller_v1.load_prefab_CLONE ("racing/tutorial", helper.GUI.transform, false);
+		tutorial.GetComponent<tutorial_GUI> ().show (true);
 
 		// The banner is hidden while the tutorial is open.
 		game_controller.Instance.hide_ads_banner ();

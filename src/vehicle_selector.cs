@@ -122,7 +122,7 @@ public class vehicle_selector : MonoBehaviour, IEndDragHandler, IBeginDragHandle
 		}
 	}
 
-	bool is_short_darg {
+	bool is_short_drag {
 		get { return(this.time_drag < TIME_SHORT_DRAG && Mathf.Abs (this.end_drag_x - this.begin_drag_x) / Screen.width < PERCENT_SHORT_DRAG);}
 	}
 
@@ -181,7 +181,7 @@ public class vehicle_selector : MonoBehaviour, IEndDragHandler, IBeginDragHandle
 		// ========================= TIM INDEX ITEM SHOW FULL ==========================
 
 		//IMPROVE RESULT
-		if (this.is_short_darg && last_show_index == index_will_show) {
+		if (this.is_short_drag && last_show_index == index_will_show) {
 			// A flick that would land on the same item moves one item in the drag direction
 			// instead.
 			index_will_show = (this.is_drag_left_to_right) ? index_will_show - 1 : index_will_show + 1;
